@@ -1,0 +1,38 @@
+using Newtonsoft.Json;
+using System;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+using lorsaRa.Models;
+
+namespace lorsaRa.Controls
+{
+    public class LogWhatsAppControl
+    {
+
+        public static async Task AddLog(int cliente, int produto)
+        {
+            try
+            {
+                string url = "https://store-api.example/api/LogWhatsApp";
+
+                LogWhatsApp log = new LogWhatsApp();
+                log.Cliente = cliente;
+                log.Produto = produto;              
+
+                using (HttpClient client = new HttpClient())
+                {
+                    StringContent content = new StringContent(JsonConvert.SerializeObject(log), Encoding.UTF8, "application/json");
+
+                   await client.PostAsync(url, content);
+                }
+            }
+            catch (Exception)
+            {
+            }
+
+        }
+
+    }
+
+}

@@ -1,0 +1,60 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using lorsaRa.Models;
+
+namespace lorsaRa.Controls
+{
+    public class PesquisaBarraDeProdutos
+    {
+        readonly HttpClient _client = new HttpClient();
+        public ObservableCollection<global::lorsaRa.Models.PesquisaBarraDeProdutos> _produtos;
+        public ObservableCollection<DP> _produtosDp;
+        public ObservableCollection<global::lorsaRa.Models.PesquisaMarca> _produtosMarcas;
+
+
+        public async Task<ObservableCollection<global::lorsaRa.Models.PesquisaBarraDeProdutos>> GetPesquisaBarraDeProdutos(object descricao, object cliente)
+        {
+            var url = "https://api.loja.example/api/PesquisaProdutos/?descricao=" + Codificar(descricao) + "&cliente=" + Codificar(cliente);
+
+            var content = await _client.GetStringAsync(url);
+            var produtos = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.PesquisaBarraDeProdutos>>(content);
+            _produtos = new ObservableCollection<global::lorsaRa.Models.PesquisaBarraDeProdutos>(produtos);
+
+            return _produtos;
+
+        }
+
+        public async Task<ObservableCollection<DP>> GetPesquisaBarraDeProdutosDp(object descricao, object cliente)
+        {
+            var url = "https://api.loja.example/api/PesquisaProdutos/?descricao=" + Codificar(descricao) + "&cliente=" + Codificar(cliente);
+
+            var content = await _client.GetStringAsync(url);
+            var produtos = JsonConvert.DeserializeObject<List<DP>>(content);
+            _produtosDp = new ObservableCollection<DP>(produtos);
+
+            return _produtosDp;
+
+        }
+
+        public async Task<ObservableCollection<global::lorsaRa.Models.PesquisaMarca>> GetPesquisaBarraDeProdutosMarcas(object descricao, object cliente)
+        {
+            var url = "https://api.loja.example/api/PesquisaProdutos/?descricao=" + Codificar(descricao) + "&cliente=" + Codificar(cliente);
+
+            var content = await _client.GetStringAsync(url);
+            var produtos = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.PesquisaMarca>>(content);
+            _produtosMarcas = new ObservableCollection<global::lorsaRa.Models.PesquisaMarca>(produtos);
+
+            return _produtosMarcas;
+
+        }
+
+        private static string Codificar(object valor)
+        {
+            return Uri.EscapeDataString(Convert.ToString(valor) ?? string.Empty);
+        }
+    }
+}

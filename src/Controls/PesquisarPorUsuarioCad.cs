@@ -1,0 +1,31 @@
+using Newtonsoft.Json;
+using System;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace lorsaRa.Controls
+{
+    public class PesquisarPorUsuarioCad
+    {
+        readonly HttpClient _client = new HttpClient();
+
+        public async Task<int> GetPesquisarUsuarioCadastrado(string usuario, string email, string ddd, string celular)
+        {
+
+
+            var url = "https://api.loja.example/api/PesquisaUsuarioCadastrado/?usuario=" + Codificar(usuario) + "&email=" + Codificar(email) + "&ddd=" + Codificar(ddd) + "&celular=" + Codificar(celular);
+
+            var content = await _client.GetStringAsync(url);
+            var resultado = JsonConvert.DeserializeObject<int>(content);
+
+            return resultado;
+
+
+        }
+
+        private static string Codificar(string valor)
+        {
+            return Uri.EscapeDataString(valor ?? string.Empty);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using lorsaRa.Models;
+
+namespace lorsaRa.Controls
+{
+    public class PesquisasDoUsuario
+    {
+        readonly HttpClient _client = new HttpClient();
+        public ObservableCollection<global::lorsaRa.Models.PesquisasDoUsuario> _produtos;
+
+        public async Task<ObservableCollection<global::lorsaRa.Models.PesquisasDoUsuario>> GetUsuarioPesquisadosProdutosPortugues(string codigoProduto, string codUsuario)
+        {
+            var url = "https://api.loja.example/api/PesquisaUltPordUsuario/?codigo=" + codigoProduto + "&usuario=" + codUsuario;
+
+            var content = await _client.GetStringAsync(url);
+            var produtos = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.PesquisasDoUsuario>>(content);
+            _produtos = new ObservableCollection<global::lorsaRa.Models.PesquisasDoUsuario>(produtos);
+
+            return _produtos;
+
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using lorsaRa.Models;
+
+namespace lorsaRa.Controls
+{
+    public class ProdutosCarroselHome
+    {
+        readonly HttpClient _client = new HttpClient();
+        public ObservableCollection<global::lorsaRa.Models.ProdutosCarroselHome> _produtos;
+
+        public async Task<ObservableCollection<global::lorsaRa.Models.ProdutosCarroselHome>> GetProdutosPortugues(object codigo)
+        {
+            var url = "https://api.loja.example/api/ProdutosPrincipal/?codigo=" + codigo;
+
+            var content = await _client.GetStringAsync(url);
+            var produtos = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.ProdutosCarroselHome>>(content);
+            _produtos = new ObservableCollection<global::lorsaRa.Models.ProdutosCarroselHome>(produtos);
+
+            return _produtos;
+
+        }
+    }
+}

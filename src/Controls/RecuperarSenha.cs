@@ -1,0 +1,113 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using lorsaRa.Models;
+
+namespace lorsaRa.Controls
+{
+    public class RecuperarSenha
+    {
+        readonly HttpClient _client = new HttpClient();
+        public ObservableCollection<ResultadoEmail> _NewConfEmail;
+        public ObservableCollection<Confirmacao> _NewConfirmacao;
+
+        public async Task<string> GetPesquisaValidadeEmail(string email)
+        {
+            string respostaEmail = "0";
+
+            var url = "https://api.loja.example/api/VerificarSeEEmail/?email="+Codificar(email);
+
+            var content = await _client.GetStringAsync(url);
+
+            for (int i = 0; i < content.Length; i++)
+            {
+                respostaEmail = content[i].ToString();
+            }
+
+
+            if (respostaEmail == "1")
+            {
+                await FazerCodigo(email);
+            }
+
+
+            return respostaEmail;
+
+        }
+
+        private async Task FazerCodigo(string email)
+        {
+            try
+            {
+
+                var urlEmail = "https://api.loja.example/api/RecuperarEmail/?Email=" + Codificar(email);
+
+                var clientEmail = new HttpClient();
+                
+                var contentEmail = await clientEmail.GetStringAsync(urlEmail);
+
+
+                var resultEmail = int.Parse(contentEmail);
+
+
+
+            }
+            catch
+            {; }
+
+
+        }
+
+
+        public async Task<string> GetConfirmarCodigo(string email, string codigo)
+        {
+            var url = "https://api.loja.example/api/VerificarCodigo/?Email=" + Codificar(email.ToLower().Trim())+"&codigo="+Codificar(codigo);
+            var content = await _client.GetStringAsync(url);
+            var resultado = content.ToString();
+            return resultado;
+
+
+        }
+
+        public async Task GetNovaSenha(string email, string senha, string codigo )
+        {
+            try
+            {
+                string emailMinusculas = email.ToLower().Trim();
+                
+                var url = "https://api.loja.example/api/UpdateNovaSenha";
+
+                var novaSenha = new UpdateSenha
+                {
+                    Email = emailMinusculas,
+                    Codigo = codigo,
+                    Senha = senha,
+
+                };
+
+                var client = new HttpClient();
+
+                var json = JsonConvert.SerializeObject(novaSenha);
+
+                var content = new StringContent(json, Encoding.UTF8, "application/json");
+
+                await client.PutAsync(url, content);
+
+
+
+            }
+            catch
+            {; }
+
+
+        }
+
+        private static string Codificar(string valor)
+        {
+            return Uri.EscapeDataString(valor ?? string.Empty);
+        }
+    }
+}

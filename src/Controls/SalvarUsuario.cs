@@ -1,0 +1,35 @@
+using Newtonsoft.Json;
+using System;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Xamarin.Essentials;
+
+namespace lorsaRa.Controls
+{
+    public class SalvarUsuario
+    {
+
+        
+        public static async Task<int> GetResultadoLogin(string token, object email, object senha)
+        {
+            var client = new HttpClient();
+
+
+            var content = await client.GetStringAsync("https://api.loja.example/api/loginusuario/?email=" + Codificar(email) + "&senha=" + Codificar(senha));
+            var resultado = JsonConvert.DeserializeObject<int>(content);
+
+            Preferences.Set("usuario", resultado.ToString());
+
+
+            return resultado;
+
+
+           
+        }
+
+        private static string Codificar(object valor)
+        {
+            return Uri.EscapeDataString(Convert.ToString(valor) ?? string.Empty);
+        }
+    }
+}

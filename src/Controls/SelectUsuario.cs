@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using lorsaRa.Models;
+using Xamarin.Essentials;
+
+namespace lorsaRa.Controls
+{
+    public class SelectUsuario
+    {
+
+        public ObservableCollection<SelectUser> _produtos;
+
+        public async Task<ObservableCollection<SelectUser>> GetDados(string codigo)
+        {
+            string Token = "";
+            Token = (Preferences.Get("Token", string.Empty));
+
+            var client = new HttpClient();
+
+            client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Token);
+
+            var url = "https://api.loja.example/api/selectusuario/?codigo=" + codigo;
+
+            var content = await client.GetStringAsync(url);
+            var produtos = JsonConvert.DeserializeObject<List<SelectUser>>(content);
+            _produtos = new ObservableCollection<SelectUser>(produtos);
+
+            return _produtos;
+
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Xamarin.Essentials;
+
+namespace lorsaRa.Controls
+{
+    public class Token
+    {
+
+        public async Task<string> ObterToken(string email, string senha)
+        {
+            if (await VerificarEmail(email) == 0)
+            {
+                string test = await PegarEmail(email);
+                email = test;
+            }
+
+            string URLToke = "https://api.loja.example/api/token";
+            var returnAccessToken = string.Empty;
+
+            await Task.Run(() =>
+            {
+                var parameters = new List<KeyValuePair<string, string>>
+                {
+                    new KeyValuePair<string, string>("username", email.ToLower().Trim()),
+                    new KeyValuePair<string, string>("password", senha),
+                    new KeyValuePair<string, string>("grant_type", "password"),
+                };
+
+                var request = new HttpRequestMessage(HttpMethod.Post, URLToke);
+                request.Content = new FormUrlEncodedContent(parameters);
+
+                var client = new HttpClient();
+
+                var response = client.SendAsync(request);
+                using (var content = response.Result.Content)
+                {
+                    dynamic json = JObject.Parse(content.ReadAsStringAsync().Result);
+
+                    string tokenAreg = json.access_token;
+                    string expirationDate = json.expires_in;
+
+                    TimeSpan t1 = new TimeSpan(0, 30, 0);
+                    DateTime dt1 = DateTime.UtcNow;
+                    dt1 += t1;
+                    string dt = dt1.ToString();
+
+
+                    Preferences.Set("Token", tokenAreg);
+                    Preferences.Set("ValidadeToken", dt);
+                    returnAccessToken = Convert.ToString(tokenAreg);
+                }
+            });
+
+            return returnAccessToken;
+
+
+        }
+
+        private static async Task<int> VerificarEmail(string email)
+        {
+            {
+                var client = new HttpClient();
+
+                var url = "https://api.loja.example/api/verificarseeemail/?email=" + Uri.EscapeDataString(email ?? string.Empty);
+
+                var content = await client.GetStringAsync(url);
+                var resultado = JsonConvert.DeserializeObject<int>(content);
+
+                return resultado;
+
+
+            }
+        }
+
+        private static async Task<string> PegarEmail(string login)
+        {
+            {
+                var client = new HttpClient();
+
+                var url = "https://api.loja.example/api/retornoemail/?nick=" + Uri.EscapeDataString(login ?? string.Empty);
+
+                var content = await client.GetStringAsync(url);
+                var resultado = JsonConvert.DeserializeObject<string>(content);
+
+                return resultado;
+
+
+            }
+        }
+    }
+}

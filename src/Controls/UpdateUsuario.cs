@@ -1,0 +1,68 @@
+using Newtonsoft.Json;
+using System;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Threading.Tasks;
+using lorsaRa.Models;
+using Xamarin.Essentials;
+
+namespace lorsaRa.Controls
+{
+    public class UpdateUsuario
+    {
+        private const string Url = "https://api.loja.example/api/updateusuario";
+
+        readonly HttpClient _client = new HttpClient();
+
+        private object salvarUsuario;
+        public async Task<HttpResponseMessage> UpUsuario(string usuario, string email, string senha, string pais, string ddd, string celular)
+        {
+            var codigo = Preferences.Get("usuario", string.Empty);
+
+            salvarUsuario = new global::lorsaRa.Models.UpdateUsuario()
+            {
+                
+                Codigo = codigo,
+                email = email,
+                celular = celular,
+                ddd = ddd,
+                login = usuario,
+                pais = pais,
+                senha = senha,
+            };
+
+            using (var httpClient = new HttpClient())
+            {
+
+                var Token = Preferences.Get("Token", string.Empty);
+
+                _client.DefaultRequestHeaders.Authorization =
+                    new AuthenticationHeaderValue("Bearer", Token);
+
+                var json = JsonConvert.SerializeObject(salvarUsuario);
+                var content = new ByteArrayContent(Encoding.UTF8.GetBytes(json));
+                content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
+                HttpResponseMessage responseMessage = null;
+
+                try
+                {
+                    responseMessage = await _client.PutAsync(Url, content);
+                }
+
+                catch (Exception ex)
+                {
+                    if (responseMessage == null)
+                    {
+                        responseMessage = new HttpResponseMessage();
+                    }
+                    responseMessage.StatusCode = System.Net.HttpStatusCode.InternalServerError;
+                    responseMessage.ReasonPhrase = $"RestHttpClient.SendRequest failed: {ex}";
+                }
+                return responseMessage;
+            }
+
+        }
+    }
+}

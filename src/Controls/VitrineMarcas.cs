@@ -1,0 +1,31 @@
+using Newtonsoft.Json;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+using System.Collections.ObjectModel;
+using lorsaRa.Models;
+
+namespace lorsaRa.Controls
+{
+    public class VitrineMarcas
+    {
+        private readonly HttpClient _client = new HttpClient();
+        public ObservableCollection<Marcas> _produtos;
+
+        private const string Url = "https://vitrine-api.example/api/Marcas";
+
+        public async Task<ObservableCollection<Marcas>> GetVitrineMarcasPortugues()
+        {
+            var myContent = await _client.GetStringAsync(Url);
+            // A response body of "null" yields a null list, and the ObservableCollection
+            // constructor then throws ArgumentNullException.
+            var Marcas = JsonConvert.DeserializeObject<List<Marcas>>(myContent);
+
+            // Each call replaces the collection, so views bound to an earlier instance do not see
+            // the new data.
+            _produtos = new ObservableCollection<Marcas>(Marcas);
+
+            return _produtos;
+        }
+    }
+}

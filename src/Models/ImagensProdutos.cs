@@ -1,0 +1,7 @@
+namespace lorsaRa.Models
+{
+    public class ImagensProdutos
+    {
+        public string ImagePath { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace lorsaRa.Models
+{
+    public class LogDepartamentos
+    {
+        public int DP { get; set; }        
+        public int Cliente { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace lorsaRa.Models
+{
+    public class ProdutosCarroselHome
+    {
+        public string Descricao { get; set; }
+        public string Valor { get; set; }
+        public string ValorNovo { get => "R$"+this.Valor; set => this.ValorNovo = this.Valor; }
+    }
+}

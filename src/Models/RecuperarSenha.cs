@@ -1,0 +1,7 @@
+namespace lorsaRa.Models
+{
+    public class RecuperarSenha
+    {
+        public string email {get; set;}
+    }
+}

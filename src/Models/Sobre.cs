@@ -1,0 +1,8 @@
+namespace lorsaRa.Models
+{
+    public class Sobre
+    {
+        public string Texto { get; set; }
+
+    }
+}

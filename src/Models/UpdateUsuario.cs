@@ -1,0 +1,13 @@
+namespace lorsaRa.Models
+{
+    public class UpdateUsuario
+    {
+        public string Codigo { get; set; }
+        public string login { get; set; }
+        public string senha { get; set; }
+        public string email { get; set; }
+        public string ddd { get; set; }
+        public string celular { get; set; }
+        public string pais { get; set; }
+    }
+}

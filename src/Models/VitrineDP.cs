@@ -1,0 +1,8 @@
+namespace lorsaRa.Models
+{
+    public class VitrineDP
+    {
+        public string Dp { get; set; }
+        public string Cod { get; set; }
+    }
+}

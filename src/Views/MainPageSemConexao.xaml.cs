@@ -1,0 +1,34 @@
+using System;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using lorsaRa.Service;
+namespace lorsaRa.Views
+{
+    public partial class MainPageSemConexao : ContentPage
+    {
+        public MainPageSemConexao()
+        {
+            InitializeComponent();
+        }
+
+        private void btVerificar_Clicked(object sender, EventArgs e)
+        {
+            var x = VerificarInternet.Conexao();
+            var usu = Preferences.Get("usuario", string.Empty);
+            // Any other result leaves this page shown for another retry.
+            if (x == 1)
+            {
+                // A failed parse leaves 0, so an empty or non-numeric stored id opens MainPage.
+                int.TryParse(usu, out var idUsuario);
+                if (idUsuario < 1)
+                {
+                    Application.Current.MainPage = new NavigationPage(new MainPage());
+                }
+                else
+                {
+                    Application.Current.MainPage = new NavigationPage(new MainPageLogin());
+                }
+            }
+        }
+    }
+}
