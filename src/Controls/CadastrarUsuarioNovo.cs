@@ -18,7 +18,7 @@ namespace lorsaRa.Controls
 
         public async Task<HttpResponseMessage> NovoUsuario(string nome, string usuario, string email, string senha, string pais, string ddd, string celular)
         {
-            salvarUsuario = new SalvarUsuario()
+            salvarUsuario = new Models.SalvarUsuario()
             {
                 email = email,
                 celular = celular,

@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using lorsaRa.Service;
 namespace lorsaRa.Views
 {
     public partial class MainPageSemConexao : ContentPage

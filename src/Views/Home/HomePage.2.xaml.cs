@@ -1,8 +1,6 @@
 using lorsaRa.Controls;
-using lorsaRa.Login;
 using lorsaRa.Models;
 using lorsaRa.Views.Home;
-using lorsaRa.Views.Menus;
 using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,12 +1,4 @@
-using Com.OneSignal;
-using ImageCircle.Forms.Plugin.Abstractions;
 using Newtonsoft.Json;
-using lorsaRa.Helpers;
-using lorsaRa.Model;
-using lorsaRa.Services;
-using lorsaRa.Views.Appp;
-using lorsaRa.Views.Toque;
-using Plugin.Connectivity;
 using System;
 using System.Linq;
 using Xamarin.Essentials;
@@ -20,18 +12,6 @@ namespace lorsaRa.Views.Home
     {
         #region Constructors
         /// <summary>
-        /// Parameterless constructor also hooks OneSignal's ids-available callback; the handler
-        /// body is empty, so the ids it receives are discarded here.
-        /// </summary>
-        public HomePage()
-        {
-            InitializeComponent();
-            OneSignal.Current.IdsAvailable(async (userID, pushToken) =>
-            {
-            });
-        }
-
-        /// <summary>
         /// The flag argument is never read; this overload differs only in skipping the OneSignal
         /// registration.
         /// </summary>
@@ -41,29 +21,6 @@ namespace lorsaRa.Views.Home
         }
 
 
-        /// <summary>
-        /// Routes a tapped circle image by its AutomationId: "Fornecedor_3" opens the fourth brand,
-        /// otherwise "Deptos_3" opens the fourth department.
-        /// </summary>
-        public void OnGestureTapClicked(object sender, EventArgs e)
-        {
-            if (sender is CircleImage circleImage)
-            {
-                if (circleImage.AutomationId.Contains("Fornecedor_"))
-                {
-                    // The suffix after the prefix must be a plain integer within the brand list;
-                    // otherwise Convert.ToInt32 throws FormatException or indexing throws
-                    // ArgumentOutOfRangeException.
-                    NavigationService.pushTagPage(ListaMarcasFornecedores.Marca.ToList()[Convert.ToInt32(circleImage.AutomationId.Replace("Fornecedor_", string.Empty))], false);
-                }
-                else
-                {
-                    // Any id without "Fornecedor_" lands here, so it must carry the "Deptos_"
-                    // prefix and a valid department index.
-                    NavigationService.pushTagPage(ListaClassificacaoe.Classificacao.ToList()[Convert.ToInt32(circleImage.AutomationId.Replace("Deptos_", string.Empty))], false);
-                }
-            }
-        }
         #endregion Constructors
 
         /// <summary>

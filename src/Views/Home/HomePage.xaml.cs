@@ -1,3 +1,4 @@
+using Com.OneSignal;
 using Xamarin.Forms;
 using System;
 using lorsaRa.Views;
@@ -48,6 +49,9 @@ namespace lorsaRa.Views.Home
         public HomePage()
         {
             InitializeComponent();
+            OneSignal.Current.IdsAvailable(async (userID, pushToken) =>
+            {
+            });
 
             Invisivel();
 

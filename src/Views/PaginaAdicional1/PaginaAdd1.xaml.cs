@@ -118,7 +118,7 @@ namespace lorsaRa.Views.PaginaAdicional1
             if (!String.IsNullOrEmpty(btPesquisa.Text?.Trim()))
             {
                 string cliente = Preferences.Get("usuario", string.Empty);
-                PesquisaBarraDeProdutos pesquisa = new PesquisaBarraDeProdutos();
+                Controls.PesquisaBarraDeProdutos pesquisa = new Controls.PesquisaBarraDeProdutos();
 
 
                 // Convert.ToInt32 turns an empty preference into 0 rather than throwing, unlike

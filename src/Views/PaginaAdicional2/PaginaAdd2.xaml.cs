@@ -1,7 +1,5 @@
 using lorsaRa.Controls;
 using lorsaRa.Models;
-using lorsaRa.Views.PaginaAdicional;
-using lorsaRa.Views.Pedidos;
 using lorsaRa.Views.Produtos.Detalhes;
 using Newtonsoft.Json;
 using System;
@@ -133,7 +131,7 @@ namespace lorsaRa.Views.PaginaAdicional2
             {
                 string cliente = Preferences.Get("usuario", string.Empty);
 
-                PesquisaBarraDeProdutos pesquisa = new PesquisaBarraDeProdutos();
+                Controls.PesquisaBarraDeProdutos pesquisa = new Controls.PesquisaBarraDeProdutos();
                 // The search results replace the featured list; the featured items stay in
                 // _produtos and Listas.
                 await pesquisa.GetPesquisaBarraDeProdutos(btPesquisa.Text, int.Parse(cliente));

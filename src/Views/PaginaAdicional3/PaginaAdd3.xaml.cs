@@ -110,7 +110,7 @@ namespace lorsaRa.Views.PaginaAdicional3
             {
 
                 string cliente = Preferences.Get("usuario", string.Empty);
-                var pesquisa = new PesquisaBarraDeProdutos();
+                var pesquisa = new Controls.PesquisaBarraDeProdutos();
                 await pesquisa.GetPesquisaBarraDeProdutos(btPesquisa.Text, (int.Parse(cliente)));
                 // Search results replace the featured list as ItemsSource, while _produtos and
                 // Listas still hold the featured items.

@@ -1,6 +1,4 @@
-using lorsaRa.ViewModels.Produtos;
 using Newtonsoft.Json;
-using Plugin.Connectivity;
 using System;
 using System.Net.Http;
 using Xamarin.Forms;

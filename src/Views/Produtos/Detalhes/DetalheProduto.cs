@@ -149,7 +149,7 @@ namespace lorsaRa.Views.Produtos.Detalhes {
                 IsRunning = true
             };
             pilhaCarregando.Children.Add(actCarregando);
-            carregamento.Children.Add(pilhaCarregando);
+            ((ICollection<View>)carregamento.Children).Add(pilhaCarregando);
             grPrincipal.Children.Add(carregamento);
 
             // Product details
@@ -275,6 +275,55 @@ namespace lorsaRa.Views.Produtos.Detalhes {
 
             layoutRaiz.Children.Add(grMain);
             Content = layoutRaiz;
+        }
+
+        private Grid grMain;
+        private Grid grBarraSuperior;
+        private Button btFecharModal;
+        private Label txtDescricao;
+        private Grid grPrincipal;
+        private IndicatorView indicatorView;
+        private CarouselView CarroselProdutos;
+        private Grid Barra;
+        private Image imgCarregando;
+        private ActivityIndicator actCarregando;
+        private Grid grProdutos;
+        private Label txtValor;
+        private Label txtFornecedorEPdv;
+        private Label txtTamanhos;
+        private Label txtLinha;
+        private Label txtCor;
+        private Label txtLi;
+        private Label txtAno;
+        private Label txtDepartamento;
+        private Label txtPromocao;
+        private Label txtTexto;
+        private Label lbMaisVistos;
+        private Label lbUltimosVizualizados;
+        private CollectionView listaProduto;
+        private CollectionView listaProdutoUsuario;
+        private Grid gridWhatsaap;
+        private Button btWhatsApp;
+
+        // Carregadores dos modelos: 0 as fotos do carrossel, 1 e 2 as listas de produtos.
+        private class _parent_Resources_Create0
+        {
+            public object[] parentValues;
+            public DetalheProduto root;
+
+            public object LoadDataTemplate() => root.CriarTemplateCarrossel().CreateContent();
+        }
+
+        private class _parent_Resources_Create1
+        {
+            public object[] parentValues;
+            public DetalheProduto root;
+
+            public object LoadDataTemplate() => root.CriarTemplateProduto().CreateContent();
+        }
+
+        private class _parent_Resources_Create2 : _parent_Resources_Create1
+        {
         }
     }
 }

@@ -1,8 +1,5 @@
-using ClassesFiltro;
 using MoreLinq;
 using lorsaRa.Models;
-using lorsaRa.Services;
-using lorsaRa.ViewModels.Cliente;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,16 +1,12 @@
 using System;
 using lorsaRa.Views;
-using lorsaRa.WebService;
 using lorsaRa.Models;
 using Xamarin.Forms;
-using lorsaRa.Helpers.BaseDados;
 using lorsaRa.Views.Produtos.Departamentos;
 using Xamarin.Essentials;
-using lorsaRa.Views.Produtos.OfertaDoDia;
 using lorsaRa.Controls;
 using System.Net.Http;
 using Newtonsoft.Json;
-using Plugin.Connectivity;
 
 namespace lorsaRa.Views.Produtos.FiltrosDP
 {
@@ -64,7 +60,7 @@ namespace lorsaRa.Views.Produtos.FiltrosDP
             // from opening.
             await LogDepartamentosControls.AddLog(int.Parse(cliente), int.Parse(dp.Codigo.ToString().Trim()));
 
-            await Navigation.PushAsync(new DP(dp.Descricao.ToString().Trim(), int.Parse(dp.Codigo.ToString().Trim())));
+            await Navigation.PushAsync(new Departamentos.DP(dp.Descricao.ToString().Trim(), int.Parse(dp.Codigo.ToString().Trim())));
 
         }
 

@@ -1,6 +1,5 @@
 using lorsaRa.Controls;
 using lorsaRa.Models;
-using lorsaRa.Services;
 using lorsaRa.Views.Produtos.Detalhes;
 using lorsaRa.Views.Produtos.Filtro;
 using lorsaRa.Views.Produtos.ProdBtPesquisa;

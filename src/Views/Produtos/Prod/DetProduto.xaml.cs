@@ -7,7 +7,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Newtonsoft.Json;
 using lorsaRa.Models;
-using lorsaRa.Views.TelaPrincipal;
 using lorsaRa.Controls;
 using Xamarin.Essentials;
 
@@ -132,7 +131,7 @@ namespace lorsaRa.Views.Produtos.Prod
             if (!string.IsNullOrEmpty(btPesquisa.Text.Trim()))
             {
                 string cliente = Preferences.Get("usuario", string.Empty);
-                var produtos = new PesquisaBarraDeProdutos();
+                var produtos = new Controls.PesquisaBarraDeProdutos();
 
                 await produtos.GetPesquisaBarraDeProdutos(btPesquisa.Text, int.Parse(cliente));
 

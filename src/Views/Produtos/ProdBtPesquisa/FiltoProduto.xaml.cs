@@ -71,7 +71,7 @@ namespace lorsaRa.Views.Produtos.ProdBtPesquisa
         async void inicio(string detalhes)
         {
             Preferences.Set("atualizarPagina", "0");
-            PesquisaDeFiltros pesquisa = new PesquisaDeFiltros();
+            Controls.PesquisaDeFiltros pesquisa = new Controls.PesquisaDeFiltros();
             await pesquisa.Filtrar();
             listaProduto.ItemsSource = pesquisa._produtos;
             ListaPesquisaFiltros = pesquisa._produtos;

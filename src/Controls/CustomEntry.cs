@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace lorsaRa.Controls
+{
+    public class CustomEntry : Entry
+    {
+    }
+}

@@ -1,0 +1,55 @@
+using lorsaRa.Controls;
+using lorsaRa.Models;
+using System;
+using System.Collections.Generic;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace lorsaRa.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MainPageLogin : ContentPage
+    {
+        public MainPageLogin()
+        {
+            InitializeComponent();
+            Title = "Menu";
+            inicio();
+        }
+
+        // As páginas adicionais só entram no menu quando StatusPaginas as liga.
+        private async void inicio()
+        {
+            await new StatusPaginaControls().GetStatusPagina();
+
+            var itens = new List<MasterPageItem>
+            {
+                new MasterPageItem { id = 1, Title = "Home", TargetType = typeof(Home.HomePage) },
+                new MasterPageItem { id = 2, Title = "Departamentos", TargetType = typeof(Produtos.FiltrosDP.FiltrosDP) },
+                new MasterPageItem { id = 3, Title = "Destaques", TargetType = typeof(Produtos.Prod.DetProduto) }
+            };
+            if (Preferences.Get("pagina1", string.Empty) == "1")
+                itens.Add(new MasterPageItem { id = 4, Title = Preferences.Get("descricaoPagina1", string.Empty), TargetType = typeof(PaginaAdicional1.PaginaAdd1) });
+            if (Preferences.Get("pagina2", string.Empty) == "1")
+                itens.Add(new MasterPageItem { id = 5, Title = Preferences.Get("descricaoPagina2", string.Empty), TargetType = typeof(PaginaAdicional2.PaginaAdd2) });
+            if (Preferences.Get("pagina3", string.Empty) == "1")
+                itens.Add(new MasterPageItem { id = 6, Title = Preferences.Get("descricaoPagina3", string.Empty), TargetType = typeof(PaginaAdicional3.PaginaAdd3) });
+            itens.Add(new MasterPageItem { id = 7, Title = "Sobre a Loja", TargetType = typeof(Sobre.SobrePage) });
+            itens.Add(new MasterPageItem { id = 8, Title = "Atendimento", TargetType = typeof(Atendimento.Atendimento) });
+
+            listaMenu.ItemsSource = itens;
+        }
+
+        private async void listaMenu_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            var item = e.Item as MasterPageItem;
+            await Navigation.PushAsync((Page)Activator.CreateInstance(item.TargetType));
+        }
+
+        private void listaMenu_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            listaMenu.SelectedItem = null;
+        }
+    }
+}
