@@ -5,6 +5,20 @@ namespace lorsaRa.Configuracoes
 {
     public class Conf
     {
+        // Servidor da API (esquema e host). Vazio: os endereços como estão escritos.
+        public static string Servidor = "";
+
+        // Troca o esquema e o host do endereço pelo Servidor, mantendo caminho e consulta.
+        public static string Url(string endereco)
+        {
+            if (string.IsNullOrEmpty(Servidor))
+            {
+                return endereco;
+            }
+            int caminho = endereco.IndexOf('/', endereco.IndexOf("://") + 3);
+            return Servidor.TrimEnd('/') + endereco.Substring(caminho);
+        }
+
         public static bool ValidaEnderecoEmail(string enderecoEmail)
         {
             try

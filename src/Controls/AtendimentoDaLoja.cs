@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Net.Http;
 using System.Threading.Tasks;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -17,7 +18,7 @@ namespace lorsaRa.Controls
         {
 
             // Pegando o json da api 
-            var buscarProdutos = await _client.GetStringAsync(Url);
+            var buscarProdutos = await _client.GetStringAsync(Conf.Url(Url));
 
             // Setando JSON para modelo 
             var listarLoja = JsonConvert.DeserializeObject<List<Atendimento>>(buscarProdutos);

@@ -7,6 +7,7 @@ using Newtonsoft.Json;
 using Xamarin.Essentials;
 using System.Net.Http.Headers;
 using lorsaRa.Models;
+using lorsaRa.Configuracoes;
 namespace lorsaRa.Controls
 {
 
@@ -37,7 +38,7 @@ namespace lorsaRa.Controls
                 HttpResponseMessage responseMessage = null;
                 try
                 {
-                    responseMessage = await _client.PostAsync(Url, content);
+                    responseMessage = await _client.PostAsync(Conf.Url(Url), content);
                     Preferences.Set("nomeusario", usuario);
                 }
                 catch (Exception ex)

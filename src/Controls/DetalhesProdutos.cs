@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Net.Http;
 using System.Threading.Tasks;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -16,7 +17,7 @@ namespace lorsaRa.Controls
         public async Task<ObservableCollection<DetalheProdutos>> GetProdutosPortugues(object codigo, object cliente)
         {
 
-            var Url = "https://store-api.example/api/Produtos/?codigo="+codigo+"&cliente="+cliente+"";
+            var Url = Conf.Url("https://store-api.example/api/Produtos/?codigo="+codigo+"&cliente="+cliente+"");
 
             // Pegando o json da api 
             var buscarProdutos = await _client.GetStringAsync(Url);

@@ -4,6 +4,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using lorsaRa.Models;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -20,7 +21,7 @@ namespace lorsaRa.Controls
         {
 
             // Pegando o json da api 
-            var buscarProdutos = await _client.GetStringAsync(Url);
+            var buscarProdutos = await _client.GetStringAsync(Conf.Url(Url));
 
             // Setando JSON para modelo 
             var listarProdutos = JsonConvert.DeserializeObject<List<HomeVitrinePortugues>>(buscarProdutos);

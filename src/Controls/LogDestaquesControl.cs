@@ -4,6 +4,7 @@ using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
 using lorsaRa.Models;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -14,7 +15,7 @@ namespace lorsaRa.Controls
         {
             try
             {
-                string url = "https://store-api.example/api/LogDestaques";
+                string url = Conf.Url("https://store-api.example/api/LogDestaques");
 
                 LogDestaques log = new LogDestaques();
                 log.Cliente = cliente;

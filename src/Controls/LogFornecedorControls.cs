@@ -4,6 +4,7 @@ using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
 using lorsaRa.Models;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -14,7 +15,7 @@ namespace lorsaRa.Controls
         {
             try
             {
-                string url = "https://store-api.example/api/LogFornecedores";
+                string url = Conf.Url("https://store-api.example/api/LogFornecedores");
 
                 LogFornecedor log = new LogFornecedor();
                 log.Cliente = cliente;

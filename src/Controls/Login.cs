@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -12,7 +13,7 @@ namespace lorsaRa.Controls
         {
             using (var httpClient = new HttpClient { DefaultRequestHeaders = { Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token) } })
             {
-                var Url = "https://store-api.example/api/loginusuario/?email=" + (email?.ToString()) + "&senha=" + (senha?.ToString());
+                var Url = Conf.Url("https://store-api.example/api/loginusuario/?email=" + (email?.ToString()) + "&senha=" + (senha?.ToString()));
 
                 var resultadoDaBusca = await httpClient.GetStringAsync(Url);
 
@@ -26,7 +27,7 @@ namespace lorsaRa.Controls
         {
             var httpClient = new HttpClient();
 
-            var Url = "https://store-api.example/api/anteslogin/?email=" + (email?.ToString()) + "&senha=" + (senha?.ToString());
+            var Url = Conf.Url("https://store-api.example/api/anteslogin/?email=" + (email?.ToString()) + "&senha=" + (senha?.ToString()));
 
             var resultadoDaBusca = await httpClient.GetStringAsync(Url);
 

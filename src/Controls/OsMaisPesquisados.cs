@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Net.Http;
 using System.Threading.Tasks;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -17,7 +18,7 @@ namespace lorsaRa.Controls
         {
 
             // Pegando a lista de produtos diretos da api sem tratamento 
-            var Url = "https://store-api.example/api/PesquisaOsMaisVisitados/?codigo=" + codigo; 
+            var Url = Conf.Url("https://store-api.example/api/PesquisaOsMaisVisitados/?codigo=" + codigo); 
             
             // Pegando o json da api 
             var buscarProdutos = await _client.GetStringAsync(Url);

@@ -5,6 +5,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using lorsaRa.Models;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -18,7 +19,7 @@ namespace lorsaRa.Controls
 
         public async Task<ObservableCollection<global::lorsaRa.Models.PesquisaBarraDeProdutos>> GetPesquisaBarraDeProdutos(object descricao, object cliente)
         {
-            var url = "https://api.loja.example/api/PesquisaProdutos/?descricao=" + Codificar(descricao) + "&cliente=" + Codificar(cliente);
+            var url = Conf.Url("https://api.loja.example/api/PesquisaProdutos/?descricao=" + Codificar(descricao) + "&cliente=" + Codificar(cliente));
 
             var content = await _client.GetStringAsync(url);
             var produtos = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.PesquisaBarraDeProdutos>>(content);
@@ -30,7 +31,7 @@ namespace lorsaRa.Controls
 
         public async Task<ObservableCollection<DP>> GetPesquisaBarraDeProdutosDp(object descricao, object cliente)
         {
-            var url = "https://api.loja.example/api/PesquisaProdutos/?descricao=" + Codificar(descricao) + "&cliente=" + Codificar(cliente);
+            var url = Conf.Url("https://api.loja.example/api/PesquisaProdutos/?descricao=" + Codificar(descricao) + "&cliente=" + Codificar(cliente));
 
             var content = await _client.GetStringAsync(url);
             var produtos = JsonConvert.DeserializeObject<List<DP>>(content);
@@ -42,7 +43,7 @@ namespace lorsaRa.Controls
 
         public async Task<ObservableCollection<global::lorsaRa.Models.PesquisaMarca>> GetPesquisaBarraDeProdutosMarcas(object descricao, object cliente)
         {
-            var url = "https://api.loja.example/api/PesquisaProdutos/?descricao=" + Codificar(descricao) + "&cliente=" + Codificar(cliente);
+            var url = Conf.Url("https://api.loja.example/api/PesquisaProdutos/?descricao=" + Codificar(descricao) + "&cliente=" + Codificar(cliente));
 
             var content = await _client.GetStringAsync(url);
             var produtos = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.PesquisaMarca>>(content);

@@ -5,6 +5,7 @@ using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -27,7 +28,7 @@ namespace lorsaRa.Controls
             };
 
             var content = new StringContent(JsonConvert.SerializeObject(filtro), Encoding.UTF8, "application/json");
-            var resposta = await _client.PostAsync(Url, content);
+            var resposta = await _client.PostAsync(Conf.Url(Url), content);
             resposta.EnsureSuccessStatusCode();
 
             var produtos = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.PesquisaBarraDeProdutos>>(await resposta.Content.ReadAsStringAsync());

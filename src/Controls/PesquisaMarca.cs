@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Net.Http;
 using System.Threading.Tasks;
 using lorsaRa.Models;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -16,7 +17,7 @@ namespace lorsaRa.Controls
         public async Task<ObservableCollection<global::lorsaRa.Models.PesquisaMarca>> GetPesquisaPorMarca(object codigo)
         {
 
-            var url = "https://api.loja.example/api/PesquisaFiltrosmarcas/?codigo=" + codigo;
+            var url = Conf.Url("https://api.loja.example/api/PesquisaFiltrosmarcas/?codigo=" + codigo);
 
             var content = await _client.GetStringAsync(url);
             var produtos = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.PesquisaMarca>>(content);

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Net.Http;
 using System.Threading.Tasks;
 using lorsaRa.Models;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -15,7 +16,7 @@ namespace lorsaRa.Controls
 
         public async Task<ObservableCollection<DP>> GetPesquisaPorDP(object codigo)
         {
-            var url = "https://api.loja.example/api/pesquisadepartamentos/?codigo=" + codigo;
+            var url = Conf.Url("https://api.loja.example/api/pesquisadepartamentos/?codigo=" + codigo);
 
             var content = await _client.GetStringAsync(url);
             var produtos = JsonConvert.DeserializeObject<List<DP>>(content);

@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -13,7 +14,7 @@ namespace lorsaRa.Controls
         {
 
 
-            var url = "https://api.loja.example/api/PesquisaUsuarioCadastrado/?usuario=" + Codificar(usuario) + "&email=" + Codificar(email) + "&ddd=" + Codificar(ddd) + "&celular=" + Codificar(celular);
+            var url = Conf.Url("https://api.loja.example/api/PesquisaUsuarioCadastrado/?usuario=" + Codificar(usuario) + "&email=" + Codificar(email) + "&ddd=" + Codificar(ddd) + "&celular=" + Codificar(celular));
 
             var content = await _client.GetStringAsync(url);
             var resultado = JsonConvert.DeserializeObject<int>(content);

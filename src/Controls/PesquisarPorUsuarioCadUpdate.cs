@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -13,7 +14,7 @@ namespace lorsaRa.Controls
         {
 
 
-            var url = "https://api.loja.example/api/PesquisaUsuarioCadastradoUpdate/?email=" + Codificar(email) + "&email2=" + Codificar(email2) + "&ddd=" + Codificar(ddd) + "&celular=" + Codificar(celular) + "&ddd2=" + Codificar(ddd2) + "&celular2=" + Codificar(celular2);
+            var url = Conf.Url("https://api.loja.example/api/PesquisaUsuarioCadastradoUpdate/?email=" + Codificar(email) + "&email2=" + Codificar(email2) + "&ddd=" + Codificar(ddd) + "&celular=" + Codificar(celular) + "&ddd2=" + Codificar(ddd2) + "&celular2=" + Codificar(celular2));
 
             var content = await _client.GetStringAsync(url);
             var resultado = JsonConvert.DeserializeObject<int>(content);

@@ -5,6 +5,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using lorsaRa.Models;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -15,7 +16,7 @@ namespace lorsaRa.Controls
 
         public async Task<ObservableCollection<global::lorsaRa.Models.ProdutosCarroselHome>> GetProdutosPortugues(object codigo)
         {
-            var url = "https://api.loja.example/api/ProdutosPrincipal/?codigo=" + codigo;
+            var url = Conf.Url("https://api.loja.example/api/ProdutosPrincipal/?codigo=" + codigo);
 
             var content = await _client.GetStringAsync(url);
             var produtos = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.ProdutosCarroselHome>>(content);

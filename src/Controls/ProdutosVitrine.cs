@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Net.Http;
 using System.Threading.Tasks;
 using lorsaRa.Models;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -16,7 +17,7 @@ namespace lorsaRa.Controls
         public async Task<ObservableCollection<ListaProdutosVitrines>> GetProdutosVitrine()
         {
             
-            var content = await _client.GetStringAsync(Url);
+            var content = await _client.GetStringAsync(Conf.Url(Url));
             var produtos = JsonConvert.DeserializeObject<List<ListaProdutosVitrines>>(content);
             _produtos = new ObservableCollection<ListaProdutosVitrines>(produtos);
 

@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using lorsaRa.Models;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -18,7 +19,7 @@ namespace lorsaRa.Controls
         {
             string respostaEmail = "0";
 
-            var url = "https://api.loja.example/api/VerificarSeEEmail/?email="+Codificar(email);
+            var url = Conf.Url("https://api.loja.example/api/VerificarSeEEmail/?email="+Codificar(email));
 
             var content = await _client.GetStringAsync(url);
 
@@ -43,7 +44,7 @@ namespace lorsaRa.Controls
             try
             {
 
-                var urlEmail = "https://api.loja.example/api/RecuperarEmail/?Email=" + Codificar(email);
+                var urlEmail = Conf.Url("https://api.loja.example/api/RecuperarEmail/?Email=" + Codificar(email));
 
                 var clientEmail = new HttpClient();
                 
@@ -64,7 +65,7 @@ namespace lorsaRa.Controls
 
         public async Task<string> GetConfirmarCodigo(string email, string codigo)
         {
-            var url = "https://api.loja.example/api/VerificarCodigo/?Email=" + Codificar(email.ToLower().Trim())+"&codigo="+Codificar(codigo);
+            var url = Conf.Url("https://api.loja.example/api/VerificarCodigo/?Email=" + Codificar(email.ToLower().Trim())+"&codigo="+Codificar(codigo));
             var content = await _client.GetStringAsync(url);
             var resultado = content.ToString();
             return resultado;
@@ -78,7 +79,7 @@ namespace lorsaRa.Controls
             {
                 string emailMinusculas = email.ToLower().Trim();
                 
-                var url = "https://api.loja.example/api/UpdateNovaSenha";
+                var url = Conf.Url("https://api.loja.example/api/UpdateNovaSenha");
 
                 var novaSenha = new UpdateSenha
                 {

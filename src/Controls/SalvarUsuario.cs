@@ -3,6 +3,7 @@ using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -15,7 +16,7 @@ namespace lorsaRa.Controls
             var client = new HttpClient();
 
 
-            var content = await client.GetStringAsync("https://api.loja.example/api/loginusuario/?email=" + Codificar(email) + "&senha=" + Codificar(senha));
+            var content = await client.GetStringAsync(Conf.Url("https://api.loja.example/api/loginusuario/?email=" + Codificar(email) + "&senha=" + Codificar(senha)));
             var resultado = JsonConvert.DeserializeObject<int>(content);
 
             Preferences.Set("usuario", resultado.ToString());

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using lorsaRa.Models;
 using Xamarin.Essentials;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -23,7 +24,7 @@ namespace lorsaRa.Controls
 
             client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Token);
 
-            var url = "https://api.loja.example/api/selectusuario/?codigo=" + codigo;
+            var url = Conf.Url("https://api.loja.example/api/selectusuario/?codigo=" + codigo);
 
             var content = await client.GetStringAsync(url);
             var produtos = JsonConvert.DeserializeObject<List<SelectUser>>(content);

@@ -4,6 +4,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using lorsaRa.Models;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -17,7 +18,7 @@ namespace lorsaRa.Controls
         public async Task<ObservableCollection<Sobre>> GetSobreLoja()
         {
 
-            var content = await _client.GetStringAsync(Url);
+            var content = await _client.GetStringAsync(Conf.Url(Url));
 
             var produtos = JsonConvert.DeserializeObject<List<Sobre>>(content);
             _texto = new ObservableCollection<Sobre>(produtos);

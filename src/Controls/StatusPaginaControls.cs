@@ -5,6 +5,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using lorsaRa.Models;
 using Xamarin.Essentials;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -17,7 +18,7 @@ namespace lorsaRa.Controls
 
         public async Task GetStatusPagina()
         {
-            var content = await _client.GetStringAsync(Url);
+            var content = await _client.GetStringAsync(Conf.Url(Url));
 
             var pagina = JsonConvert.DeserializeObject<List<StatusPaginas>>(content);
 

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -19,7 +20,7 @@ namespace lorsaRa.Controls
                 email = test;
             }
 
-            string URLToke = "https://api.loja.example/api/token";
+            string URLToke = Conf.Url("https://api.loja.example/api/token");
             var returnAccessToken = string.Empty;
 
             await Task.Run(() =>
@@ -66,7 +67,7 @@ namespace lorsaRa.Controls
             {
                 var client = new HttpClient();
 
-                var url = "https://api.loja.example/api/verificarseeemail/?email=" + Uri.EscapeDataString(email ?? string.Empty);
+                var url = Conf.Url("https://api.loja.example/api/verificarseeemail/?email=" + Uri.EscapeDataString(email ?? string.Empty));
 
                 var content = await client.GetStringAsync(url);
                 var resultado = JsonConvert.DeserializeObject<int>(content);
@@ -82,7 +83,7 @@ namespace lorsaRa.Controls
             {
                 var client = new HttpClient();
 
-                var url = "https://api.loja.example/api/retornoemail/?nick=" + Uri.EscapeDataString(login ?? string.Empty);
+                var url = Conf.Url("https://api.loja.example/api/retornoemail/?nick=" + Uri.EscapeDataString(login ?? string.Empty));
 
                 var content = await client.GetStringAsync(url);
                 var resultado = JsonConvert.DeserializeObject<string>(content);

@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading.Tasks;
 using lorsaRa.Models;
 using Xamarin.Essentials;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -48,7 +49,7 @@ namespace lorsaRa.Controls
 
                 try
                 {
-                    responseMessage = await _client.PutAsync(Url, content);
+                    responseMessage = await _client.PutAsync(Conf.Url(Url), content);
                 }
 
                 catch (Exception ex)

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Net.Http;
 using System.Threading.Tasks;
 using lorsaRa.Models;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -15,7 +16,7 @@ namespace lorsaRa.Controls
 
         public async Task<ObservableCollection<VitrineDP>> GetVitrineDpPortugues()
         {
-            var content = await _client.GetStringAsync(Url);
+            var content = await _client.GetStringAsync(Conf.Url(Url));
             var produtos = JsonConvert.DeserializeObject<List<VitrineDP>>(content);
             _produtos = new ObservableCollection<VitrineDP>(produtos);
 

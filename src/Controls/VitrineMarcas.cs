@@ -4,6 +4,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using System.Collections.ObjectModel;
 using lorsaRa.Models;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Controls
 {
@@ -16,7 +17,7 @@ namespace lorsaRa.Controls
 
         public async Task<ObservableCollection<Marcas>> GetVitrineMarcasPortugues()
         {
-            var myContent = await _client.GetStringAsync(Url);
+            var myContent = await _client.GetStringAsync(Conf.Url(Url));
             // A response body of "null" yields a null list, and the ObservableCollection
             // constructor then throws ArgumentNullException.
             var Marcas = JsonConvert.DeserializeObject<List<Marcas>>(myContent);

@@ -9,6 +9,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
 using lorsaRa.Models;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Views.PaginaAdicional1
 {
@@ -66,7 +67,7 @@ namespace lorsaRa.Views.PaginaAdicional1
         private async System.Threading.Tasks.Task<ObservableCollection<ListaProdutosVitrines>> GetProdutosVitrine()
         {
 
-            var json = await _client.GetStringAsync(Url);
+            var json = await _client.GetStringAsync(Conf.Url(Url));
 
             var produtos = JsonConvert.DeserializeObject<List<ListaProdutosVitrines>>(json);
             _produtos = new ObservableCollection<ListaProdutosVitrines>(produtos);

@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Views.PaginaAdicional2
 {
@@ -71,7 +72,7 @@ namespace lorsaRa.Views.PaginaAdicional2
         /// </summary>
         async Task<ObservableCollection<ListaProdutosVitrines>> GetProdutosVitrine()
         {
-            var content = await _client.GetStringAsync(Url);
+            var content = await _client.GetStringAsync(Conf.Url(Url));
             // A JSON null body deserializes to null, and the ObservableCollection constructor then
             // throws.
             var _ListaProdutosVitrines = JsonConvert.DeserializeObject<List<ListaProdutosVitrines>>(content);

@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Views.PaginaAdicional3
 {
@@ -61,7 +62,7 @@ namespace lorsaRa.Views.PaginaAdicional3
 
         private async Task<ObservableCollection<ListaProdutosVitrines>> GetProdutosVitrine()
         {
-            var response = await _client.GetStringAsync(Url);
+            var response = await _client.GetStringAsync(Conf.Url(Url));
 
             var listadeProdutos = JsonConvert.DeserializeObject<List<ListaProdutosVitrines>>(response);
             _produtos = new ObservableCollection<ListaProdutosVitrines>(listadeProdutos);

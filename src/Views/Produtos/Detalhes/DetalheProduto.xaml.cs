@@ -1,3 +1,4 @@
+using lorsaRa.Configuracoes;
 using lorsaRa.Controls;
 using lorsaRa.Models;
 using System;
@@ -314,7 +315,7 @@ namespace lorsaRa.Views.Produtos.Detalhes
             string Url1 = "https://images.example/clientes/loja/Produtos/" + produto.ToString().Trim() + "-P01.jpg";
 
             //Verifica se a imagem existe ...
-          if (await VerificarExistenciaImagem(Url1))
+          if (await VerificarExistenciaImagem(Conf.Url(Url1)))
             {
                 //Se existe, carrega a imagem.
                 imagens.Add(Url1);
@@ -325,7 +326,7 @@ namespace lorsaRa.Views.Produtos.Detalhes
             string Url2 = "https://images.example/clientes/loja/Produtos/" + produto.ToString().Trim() + "-P02.jpg";
 
             //Verifica se a imagem existe ...
-            if (await VerificarExistenciaImagem(Url2))
+            if (await VerificarExistenciaImagem(Conf.Url(Url2)))
             {
                 //Se existe, carrega a imagem.
                 imagens.Add(Url2);
@@ -336,7 +337,7 @@ namespace lorsaRa.Views.Produtos.Detalhes
             string Url3 = "https://images.example/clientes/loja/Produtos/" + produto.ToString().Trim() + "-P03.jpg";
 
             //Verifica se a imagem existe ...
-            if (await VerificarExistenciaImagem(Url3))
+            if (await VerificarExistenciaImagem(Conf.Url(Url3)))
             {
                 //Se existe, carrega a imagem.
                 imagens.Add(Url3);

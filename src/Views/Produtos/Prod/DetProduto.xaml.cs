@@ -9,6 +9,7 @@ using Newtonsoft.Json;
 using lorsaRa.Models;
 using lorsaRa.Controls;
 using Xamarin.Essentials;
+using lorsaRa.Configuracoes;
 
 namespace lorsaRa.Views.Produtos.Prod
 {
@@ -78,7 +79,7 @@ namespace lorsaRa.Views.Produtos.Prod
 
         async Task<ObservableCollection<ListaProdutosVitrines>> GetProdutosVitrine()
         {
-            var content = await _client.GetStringAsync(Url);
+            var content = await _client.GetStringAsync(Conf.Url(Url));
             List<ListaProdutosVitrines> rn = JsonConvert.DeserializeObject<List<ListaProdutosVitrines>>(content);
             this._produtos = new ObservableCollection<ListaProdutosVitrines>(rn);
             listaProduto.ItemsSource = _produtos;
