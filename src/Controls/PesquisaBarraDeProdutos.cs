@@ -35,7 +35,9 @@ namespace lorsaRa.Controls
 
             var content = await _client.GetStringAsync(url);
             var produtos = JsonConvert.DeserializeObject<List<DP>>(content);
+            var produtos2 = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.PesquisaBarraDeProdutos>>(content);
             _produtosDp = new ObservableCollection<DP>(produtos);
+            _produtos = new ObservableCollection<global::lorsaRa.Models.PesquisaBarraDeProdutos>(produtos2);
 
             return _produtosDp;
 
@@ -47,7 +49,9 @@ namespace lorsaRa.Controls
 
             var content = await _client.GetStringAsync(url);
             var produtos = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.PesquisaMarca>>(content);
+            var produtos2 = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.PesquisaBarraDeProdutos>>(content);
             _produtosMarcas = new ObservableCollection<global::lorsaRa.Models.PesquisaMarca>(produtos);
+            _produtos = new ObservableCollection<global::lorsaRa.Models.PesquisaBarraDeProdutos>(produtos2);
 
             return _produtosMarcas;
 
