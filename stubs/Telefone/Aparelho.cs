@@ -1,6 +1,5 @@
 // Stand-in do telefone: a tela. Cria o App, mostra a página do topo como texto
 // (cada elemento visível na ordem do layout) e faz os toques, o texto digitado e as escolhas.
-using System.Collections;
 using Xamarin.Forms;
 
 namespace Telefone
