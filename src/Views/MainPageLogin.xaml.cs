@@ -29,12 +29,12 @@ namespace lorsaRa.Views
                 new MasterPageItem { id = 2, Title = "Departamentos", TargetType = typeof(Produtos.FiltrosDP.FiltrosDP) },
                 new MasterPageItem { id = 3, Title = "Destaques", TargetType = typeof(Produtos.Prod.DetProduto) }
             };
-            if (Preferences.Get("pagina1", string.Empty) == "1")
-                itens.Add(new MasterPageItem { id = 4, Title = Preferences.Get("descricaoPagina1", string.Empty), TargetType = typeof(PaginaAdicional1.PaginaAdd1) });
-            if (Preferences.Get("pagina2", string.Empty) == "1")
-                itens.Add(new MasterPageItem { id = 5, Title = Preferences.Get("descricaoPagina2", string.Empty), TargetType = typeof(PaginaAdicional2.PaginaAdd2) });
-            if (Preferences.Get("pagina3", string.Empty) == "1")
-                itens.Add(new MasterPageItem { id = 6, Title = Preferences.Get("descricaoPagina3", string.Empty), TargetType = typeof(PaginaAdicional3.PaginaAdd3) });
+            var adicionais = new[] { typeof(PaginaAdicional1.PaginaAdd1), typeof(PaginaAdicional2.PaginaAdd2), typeof(PaginaAdicional3.PaginaAdd3) };
+            for (int n = 1; n <= adicionais.Length; n++)
+            {
+                if (Preferences.Get("pagina" + n, string.Empty) == "1")
+                    itens.Add(new MasterPageItem { id = 3 + n, Title = Preferences.Get("descricaoPagina" + n, string.Empty), TargetType = adicionais[n - 1] });
+            }
             itens.Add(new MasterPageItem { id = 7, Title = "Sobre a Loja", TargetType = typeof(Sobre.SobrePage) });
             itens.Add(new MasterPageItem { id = 8, Title = "Atendimento", TargetType = typeof(Atendimento.Atendimento) });
 
