@@ -101,11 +101,14 @@ namespace Telefone
         static bool Oculto(Element e)
         {
             if (e is VisualElement v && !v.IsVisible) return true;
+            if (e.Parent is not Grid grade || e is not View vista) return false;
             // Linha ou coluna de altura ou largura zero esconde o que está nela.
-            return e.Parent is Grid grade && e is View vista
-                && ((Grid.GetRow(vista) < grade.RowDefinitions.Count && grade.RowDefinitions[Grid.GetRow(vista)].Height.IsAbsolute && grade.RowDefinitions[Grid.GetRow(vista)].Height.Value == 0)
-                || (Grid.GetColumn(vista) < grade.ColumnDefinitions.Count && grade.ColumnDefinitions[Grid.GetColumn(vista)].Width.IsAbsolute && grade.ColumnDefinitions[Grid.GetColumn(vista)].Width.Value == 0));
+            int linha = Grid.GetRow(vista), coluna = Grid.GetColumn(vista);
+            return (linha < grade.RowDefinitions.Count && Zero(grade.RowDefinitions[linha].Height))
+                || (coluna < grade.ColumnDefinitions.Count && Zero(grade.ColumnDefinitions[coluna].Width));
         }
+
+        static bool Zero(GridLength medida) => medida.IsAbsolute && medida.Value == 0;
 
         static string Fonte(ImageSource fonte) => fonte switch
         {
