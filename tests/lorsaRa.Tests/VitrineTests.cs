@@ -125,6 +125,10 @@ namespace lorsaRa.Tests
             Digitar("Procurar", "boné");
             Assert.Contains("2 itens", Tela);
             Assert.Equal(new[] { "BONÉ ABA CURVA", "BONÉ TRUCKER" }, Tocaveis.Skip(1).Select(t => t.Split(" | ")[0]));
+
+            Tocar("BONÉ TRUCKER");
+            Assert.Equal("BONÉ TRUCKER", tel.Elementos()[1].Texto);
+            Assert.Equal(new[] { codigo, 402 }, loja.Registros("LogDestaques", cliente).Select(r => r.GetProperty("Produto").GetInt32()));
         }
 
         [Theory]

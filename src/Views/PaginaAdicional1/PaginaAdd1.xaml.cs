@@ -95,7 +95,7 @@ namespace lorsaRa.Views.PaginaAdicional1
         }
         private async void listaProduto_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            ListaProdutosVitrines produto = e.Item as ListaProdutosVitrines;
+            dynamic produto = e.Item;
 
             // Both ids must parse as integers; an empty or non-numeric "usuario" preference or
             // product code makes int.Parse throw before the details page opens.

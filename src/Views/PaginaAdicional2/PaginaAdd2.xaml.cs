@@ -105,7 +105,7 @@ namespace lorsaRa.Views.PaginaAdicional2
 
         private async void listaProduto_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            ListaProdutosVitrines produto = e.Item as ListaProdutosVitrines;
+            dynamic produto = e.Item;
 
 
             // int.Parse throws when no "usuario" preference is stored (empty string) or the code

@@ -91,7 +91,7 @@ namespace lorsaRa.Views.PaginaAdicional3
 
         private async void listaProduto_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            ListaProdutosVitrines produto = e.Item as ListaProdutosVitrines;
+            dynamic produto = e.Item;
             // Both ids are parsed with int.Parse, so an empty "usuario" preference or a
             // non-numeric Codigo throws here, before the modal opens; the log call is awaited
             // first, so a failed log also blocks navigation.

@@ -108,9 +108,7 @@ namespace lorsaRa.Views.Produtos.Prod
         }
         async void listaProduto_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            // The cast gives null if the tapped item is not a ListaProdutosVitrines, and the next
-            // line would then throw.
-            var produto = (e.Item as ListaProdutosVitrines);
+            dynamic produto = e.Item;
             // The view is logged before navigating, so a failed log call or a non-numeric stored
             // "usuario" keeps the detail page from opening.
             await LogDestaquesControl.AddLog(int.Parse(cliente), int.Parse(produto.Codigo.ToString().Trim()));
