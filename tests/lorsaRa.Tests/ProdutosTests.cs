@@ -40,13 +40,17 @@ namespace lorsaRa.Tests
             Assert.Contains("2 itens", Tela);
             Assert.Equal(new[] { "BERMUDA TREINO", "BERMUDA PASSEIO" }, Produtos);
 
-            Tocar("(FiltroNovo.png)");
-            Assert.Equal(new[] { "Treino", "Casual", "NEGRA", "TORCIDA", "Preto", "Branco", "G", "M" }, Caixas);
-            Voltar();
-
             Tocar("BERMUDA PASSEIO");
             Assert.IsType<DetalheProduto>(Topo);
             Assert.Equal("BERMUDA PASSEIO", tel.Elementos()[1].Texto);
+            Voltar();
+
+            Tocar("(FiltroNovo.png)");
+            Assert.Equal(new[] { "Treino", "Casual", "NEGRA", "TORCIDA", "Preto", "Branco", "G", "M" }, Caixas);
+            Tocar("Casual |");
+            Tocar("(Aplicar Filtro)");
+            Assert.Equal("Pesquisa / bermuda", Topo.Title);
+            Assert.Equal(new[] { "BERMUDA PASSEIO" }, Produtos);
         }
 
         [Fact]
@@ -60,12 +64,16 @@ namespace lorsaRa.Tests
 
             Digitar("Procurar", "boné");
             Assert.Contains("2 itens", Tela);
-            Tocar("(FiltroNovo.png)");
-            Assert.Equal(new[] { "Casual", "TORCIDA", "GOLAÇO", "Preto", "Vermelho", "U" }, Caixas);
-            Voltar();
-
             Tocar("BONÉ TRUCKER");
             Assert.Equal("BONÉ TRUCKER", tel.Elementos()[1].Texto);
+            Voltar();
+
+            Tocar("(FiltroNovo.png)");
+            Assert.Equal(new[] { "Casual", "TORCIDA", "GOLAÇO", "Preto", "Vermelho", "U" }, Caixas);
+            Tocar("TORCIDA |");
+            Tocar("(Aplicar Filtro)");
+            Assert.Equal("Pesquisa / boné", Topo.Title);
+            Assert.Equal(new[] { "BONÉ ABA CURVA" }, Produtos);
         }
 
         [Theory]

@@ -113,6 +113,7 @@ namespace lorsaRa.Views.Produtos.Departamentos
             // btPesquisa.Text.Trim() assumes Text is not null; the XAML starts it as "".
             if (!string.IsNullOrEmpty(btPesquisa.Text.Trim()))
             {
+                Detalhes = btPesquisa.Text.Trim();
 
                 string usuario = Preferences.Get("usuario", string.Empty);
                 var pesquisa = new Controls.PesquisaBarraDeProdutos();

@@ -133,6 +133,7 @@ namespace lorsaRa.Views.Produtos.Marcas
         {
             if (!string.IsNullOrEmpty(btPesquisa.Text.Trim()))
             {
+                Detalhes = btPesquisa.Text.Trim();
                 string usuaraio = Preferences.Get("usuario", string.Empty);
                 // This throws FormatException if no "usuario" is stored. The exception escapes
                 // this async void handler.
