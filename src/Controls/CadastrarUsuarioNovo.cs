@@ -39,7 +39,8 @@ namespace lorsaRa.Controls
                 try
                 {
                     responseMessage = await _client.PostAsync(Conf.Url(Url), content);
-                    Preferences.Set("nomeusario", usuario);
+                    if (responseMessage.IsSuccessStatusCode)
+                        Preferences.Set("nomeusario", usuario);
                 }
                 catch (Exception ex)
                 {

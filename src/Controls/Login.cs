@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
@@ -13,7 +14,7 @@ namespace lorsaRa.Controls
         {
             using (var httpClient = new HttpClient { DefaultRequestHeaders = { Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token) } })
             {
-                var Url = Conf.Url("https://store-api.example/api/loginusuario/?email=" + (email?.ToString()) + "&senha=" + (senha?.ToString()));
+                var Url = Conf.Url("https://store-api.example/api/loginusuario/?email=" + Uri.EscapeDataString(Convert.ToString(email)) + "&senha=" + Uri.EscapeDataString(Convert.ToString(senha)));
 
                 var resultadoDaBusca = await httpClient.GetStringAsync(Url);
 
@@ -25,15 +26,16 @@ namespace lorsaRa.Controls
 
         public static async Task<int> GetVerificarLogin(object email, object senha)
         {
-            var httpClient = new HttpClient();
+            using (var httpClient = new HttpClient())
+            {
+                var Url = Conf.Url("https://store-api.example/api/anteslogin/?email=" + Uri.EscapeDataString(Convert.ToString(email)) + "&senha=" + Uri.EscapeDataString(Convert.ToString(senha)));
 
-            var Url = Conf.Url("https://store-api.example/api/anteslogin/?email=" + (email?.ToString()) + "&senha=" + (senha?.ToString()));
+                var resultadoDaBusca = await httpClient.GetStringAsync(Url);
 
-            var resultadoDaBusca = await httpClient.GetStringAsync(Url);
+                var resultado = JsonConvert.DeserializeObject<int>(resultadoDaBusca);
 
-            var resultado = JsonConvert.DeserializeObject<int>(resultadoDaBusca);
-
-            return resultado;
+                return resultado;
+            }
         } 
     }
 }

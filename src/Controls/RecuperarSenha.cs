@@ -46,18 +46,18 @@ namespace lorsaRa.Controls
 
                 var urlEmail = Conf.Url("https://api.loja.example/api/RecuperarEmail/?Email=" + Codificar(email));
 
-                var clientEmail = new HttpClient();
-                
-                var contentEmail = await clientEmail.GetStringAsync(urlEmail);
+                using (var clientEmail = new HttpClient())
+                {
+                    var contentEmail = await clientEmail.GetStringAsync(urlEmail);
 
 
-                var resultEmail = int.Parse(contentEmail);
-
+                    var resultEmail = int.Parse(contentEmail);
+                }
 
 
             }
             catch
-            {; }
+            { throw; }
 
 
         }
@@ -89,19 +89,19 @@ namespace lorsaRa.Controls
 
                 };
 
-                var client = new HttpClient();
+                using (var client = new HttpClient())
+                {
+                    var json = JsonConvert.SerializeObject(novaSenha);
 
-                var json = JsonConvert.SerializeObject(novaSenha);
+                    var content = new StringContent(json, Encoding.UTF8, "application/json");
 
-                var content = new StringContent(json, Encoding.UTF8, "application/json");
-
-                await client.PutAsync(url, content);
-
+                    (await client.PutAsync(url, content)).EnsureSuccessStatusCode();
+                }
 
 
             }
             catch
-            {; }
+            { throw; }
 
 
         }

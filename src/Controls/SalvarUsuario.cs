@@ -13,16 +13,16 @@ namespace lorsaRa.Controls
         
         public static async Task<int> GetResultadoLogin(string token, object email, object senha)
         {
-            var client = new HttpClient();
+            using (var client = new HttpClient())
+            {
+                var content = await client.GetStringAsync(Conf.Url("https://api.loja.example/api/loginusuario/?email=" + Codificar(email) + "&senha=" + Codificar(senha)));
+                var resultado = JsonConvert.DeserializeObject<int>(content);
+
+                Preferences.Set("usuario", resultado.ToString());
 
 
-            var content = await client.GetStringAsync(Conf.Url("https://api.loja.example/api/loginusuario/?email=" + Codificar(email) + "&senha=" + Codificar(senha)));
-            var resultado = JsonConvert.DeserializeObject<int>(content);
-
-            Preferences.Set("usuario", resultado.ToString());
-
-
-            return resultado;
+                return resultado;
+            }
 
 
            

@@ -20,17 +20,18 @@ namespace lorsaRa.Controls
             string Token = "";
             Token = (Preferences.Get("Token", string.Empty));
 
-            var client = new HttpClient();
+            using (var client = new HttpClient())
+            {
+                client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Token);
 
-            client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Token);
+                var url = Conf.Url("https://api.loja.example/api/selectusuario/?codigo=" + codigo);
 
-            var url = Conf.Url("https://api.loja.example/api/selectusuario/?codigo=" + codigo);
+                var content = await client.GetStringAsync(url);
+                var produtos = JsonConvert.DeserializeObject<List<SelectUser>>(content);
+                _produtos = new ObservableCollection<SelectUser>(produtos);
 
-            var content = await client.GetStringAsync(url);
-            var produtos = JsonConvert.DeserializeObject<List<SelectUser>>(content);
-            _produtos = new ObservableCollection<SelectUser>(produtos);
-
-            return _produtos;
+                return _produtos;
+            }
 
         }
     }

@@ -38,6 +38,8 @@ namespace lorsaRa.Controls
                 var client = new HttpClient();
 
                 var response = client.SendAsync(request);
+                using (request)
+                using (client)
                 using (var content = response.Result.Content)
                 {
                     dynamic json = JObject.Parse(content.ReadAsStringAsync().Result);
@@ -64,8 +66,8 @@ namespace lorsaRa.Controls
 
         private static async Task<int> VerificarEmail(string email)
         {
+            using (var client = new HttpClient())
             {
-                var client = new HttpClient();
 
                 var url = Conf.Url("https://api.loja.example/api/verificarseeemail/?email=" + Uri.EscapeDataString(email ?? string.Empty));
 
@@ -80,8 +82,8 @@ namespace lorsaRa.Controls
 
         private static async Task<string> PegarEmail(string login)
         {
+            using (var client = new HttpClient())
             {
-                var client = new HttpClient();
 
                 var url = Conf.Url("https://api.loja.example/api/retornoemail/?nick=" + Uri.EscapeDataString(login ?? string.Empty));
 

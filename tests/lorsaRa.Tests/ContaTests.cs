@@ -35,6 +35,19 @@ namespace lorsaRa.Tests
             Assert.NotEmpty(Preferences.Get("Token", ""));
         }
 
+        [Fact]
+        public void Entrar_SenhaComCaracteresReservados_Entra()
+        {
+            var login = NovoUsuario("ab&c+1");
+            Abrir();
+            Digitar("E-mail ou usuário", login);
+            Digitar("Senha", "ab&c+1");
+            Tocar("(Entrar)");
+
+            Assert.IsType<MainPageLogin>(Topo);
+            Assert.NotEqual("0", Preferences.Get("usuario", ""));
+        }
+
         [Theory]
         [InlineData("errada", "Aviso: E-mail, usuário ou senha inválidos.")]
         [InlineData(null, "Aviso: Preencha o e-mail ou usuário e a senha.")]
@@ -95,10 +108,10 @@ namespace lorsaRa.Tests
             Assert.IsType<Cadastrar>(Topo);
         }
 
-        string NovoUsuario()
+        string NovoUsuario(string senha = "abcd")
         {
             var login = "conta" + NovoCliente();
-            var resposta = Task.Run(() => new CadastrarUsuarioNovo().NovoUsuario("Conta", login, login + "@loja.com", "abcd", "BRASIL", "31", login)).Result;
+            var resposta = Task.Run(() => new CadastrarUsuarioNovo().NovoUsuario("Conta", login, login + "@loja.com", senha, "BRASIL", "31", login)).Result;
             Assert.True(resposta.IsSuccessStatusCode);
             return login;
         }
@@ -138,6 +151,27 @@ namespace lorsaRa.Tests
             Tocar("(Confirmar)");
             Assert.Equal("Aviso: Código já utilizado, reenvie um novo código e tente novamente.", Alerta());
             Assert.Contains("(Enviar)", Tela);
+        }
+
+        [Fact]
+        public void EsqueciSenha_CodigoUsadoAntesDaSenhaNova_AvisaENaoTroca()
+        {
+            var login = NovoUsuario();
+            var email = login + "@loja.com";
+            PedirCodigo(email);
+            Alerta();
+            var codigo = loja.Codigo(email);
+            Digitar("Código", codigo);
+            Tocar("(Confirmar)");
+            // O mesmo código usado noutro aparelho antes da senha nova.
+            Task.Run(() => new RecuperarSenha().GetNovaSenha(email, "outra", codigo)).Wait();
+            Digitar("Senha", "nova1");
+            Digitar("Repitir Senha", "nova1");
+            Tocar("(Confirmar)");
+
+            Assert.Equal("Erro: Erro interno na alteração da senha, senha não alterada!.", Alerta());
+            Assert.Contains("Repitir Senha:", Tela);
+            Assert.Equal(0, Task.Run(() => Login.GetVerificarLogin(login, "nova1")).Result);
         }
 
         [Theory]

@@ -220,8 +220,8 @@ namespace lorsaRa.Views.EsqueciSenha
 
                     Controls.RecuperarSenha recuperar = new Controls.RecuperarSenha();
 
-                    // The result of GetNovaSenha is not inspected; success is reported whenever
-                    // the call does not throw.
+                    // GetNovaSenha throws when the server refuses the change, so success is
+                    // reported only when the call does not throw.
                     await recuperar.GetNovaSenha(email, txtConfirmarSenha.Text, codigo);
 
                     await DisplayAlert("Aviso", "A senha alterada com sucesso!", "ok");
