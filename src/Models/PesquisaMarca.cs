@@ -42,7 +42,7 @@ namespace lorsaRa.Models
             }
             set
             {
-                ProdutoUrl = "https://images.store.example/clientes/loja/Produtos/" + Codigo + "-P01.jpg";
+
             }
         }
 

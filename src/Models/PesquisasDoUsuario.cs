@@ -17,7 +17,7 @@ namespace lorsaRa.Models
         public string ValorNovo
         {
             get => "R$" + this.Valor;
-            set => this.ValorNovo = this.Valor;
+            set { }
         }
         public string ProdutoUrl
         {
@@ -27,7 +27,7 @@ namespace lorsaRa.Models
             }
             set
             {
-                ProdutoUrl = "https://images.store.example/clientes/loja/Produtos/" + Codigo + "-P01.jpg";
+
             }
         }
     }

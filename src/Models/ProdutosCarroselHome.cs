@@ -4,6 +4,6 @@ namespace lorsaRa.Models
     {
         public string Descricao { get; set; }
         public string Valor { get; set; }
-        public string ValorNovo { get => "R$"+this.Valor; set => this.ValorNovo = this.Valor; }
+        public string ValorNovo { get => "R$"+this.Valor; set { } }
     }
 }
