@@ -21,7 +21,14 @@ namespace lorsaRa.Views
         // As páginas adicionais só entram no menu quando StatusPaginas as liga.
         private async void inicio()
         {
-            await new StatusPaginaControls().GetStatusPagina();
+            try
+            {
+                await new StatusPaginaControls().GetStatusPagina();
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Erro", ex.Message, "ok");
+            }
 
             var itens = new List<MasterPageItem>
             {

@@ -63,16 +63,17 @@ namespace lorsaRa.Tests
             Assert.Equal("", Preferences.Get("usuario", ""));
         }
 
-        void PreencherCadastro(string login, string email, string confEmail, string senha, string confSenha, string celular)
+        // Um campo nulo fica sem tocar.
+        void PreencherCadastro(string login, string email, string confEmail, string senha, string confSenha, string celular, string pais = "1")
         {
             Tocar("(Cadastrar)");
             Digitar("Nome", "Novo Cliente");
             Digitar("Usuário", login);
-            Digitar("Email", email);
-            Digitar("Confirmacao Email", confEmail);
+            if (email != null) Digitar("Email", email);
+            if (confEmail != null) Digitar("Confirmacao Email", confEmail);
             Digitar("Senha", senha);
             Digitar("Confirmacao Senha", confSenha);
-            tel.Achar("País").Digitar("1");
+            if (pais != null) tel.Achar("País").Digitar(pais);
             Digitar("DDD", "21");
             Digitar("Celular", celular);
             Tocar("(Cadastrar)");
@@ -99,10 +100,12 @@ namespace lorsaRa.Tests
         [InlineData("semarroba", "semarroba", "abcd", "Erro: Email não é válido")]
         [InlineData("c@loja.com", "c@loja.com", "outra", "Erro: Senhas não conferem")]
         [InlineData("cliente@loja.com", "cliente@loja.com", "abcd", "Erro: Usuário e e-mail já cadastrados!")]
-        public void Cadastrar_DadosQueNaoServem_AvisamENaoCriam(string email, string confEmail, string confSenha, string aviso)
+        [InlineData(null, null, "abcd", "Erro: Email não é válido")]
+        [InlineData("d@loja.com", "d@loja.com", "abcd", "Erro: Selecione um País", null)]
+        public void Cadastrar_DadosQueNaoServem_AvisamENaoCriam(string email, string confEmail, string confSenha, string aviso, string pais = "1")
         {
             Abrir();
-            PreencherCadastro("cliente", email, confEmail, "abcd", confSenha, "1" + NovoCliente());
+            PreencherCadastro("cliente", email, confEmail, "abcd", confSenha, "1" + NovoCliente(), pais);
 
             Assert.Equal(aviso, Alerta());
             Assert.IsType<Cadastrar>(Topo);

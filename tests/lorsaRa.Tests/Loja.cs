@@ -89,7 +89,14 @@ namespace lorsaRa.Tests
         readonly List<Exception> erros = new List<Exception>();
         static int proximoCliente = 5000;
 
-        protected TesteDoApp(Loja loja) => this.loja = loja;
+        protected TesteDoApp(Loja loja)
+        {
+            this.loja = loja;
+            Conf.Servidor = loja.Endereco;
+        }
+
+        // A loja para de responder: o app passa a chamar uma porta sem ninguém.
+        protected static void LojaForaDoAr() => Conf.Servidor = "http://127.0.0.1:" + Loja.PortaLivre();
 
         // Um código de cliente que nenhum outro teste usou.
         protected static int NovoCliente() => Interlocked.Increment(ref proximoCliente);

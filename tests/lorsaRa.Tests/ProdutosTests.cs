@@ -59,6 +59,7 @@ namespace lorsaRa.Tests
             Abrir("1");
             Tocar("Home");
             Tocar("Marca01-por.jpg");
+            Tocar("Procurar:");
             Assert.Contains("4 itens", Tela);
             Assert.Equal(new[] { "CAMISA OFICIAL I", "CAMISA OFICIAL II", "AGASALHO VIAGEM", "CAMISA INFANTIL" }, Produtos);
 
@@ -191,6 +192,13 @@ namespace lorsaRa.Tests
             ultimo.Tocar();
             Assentar();
             Assert.Equal("CAMISA TREINO", tel.Elementos()[1].Texto);
+            Tocar("(X)");
+            Assert.IsType<PesquisaProduto>(Topo);
+
+            // Um produto que a loja não tem mais: avisa e o X fecha.
+            tel.App.MainPage.Navigation.PushModalAsync(new DetalheProduto("999"));
+            Assentar();
+            Assert.StartsWith("Erro: ", Alerta());
             Tocar("(X)");
             Assert.IsType<PesquisaProduto>(Topo);
         }

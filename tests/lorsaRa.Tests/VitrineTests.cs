@@ -35,6 +35,45 @@ namespace lorsaRa.Tests
         }
 
         [Fact]
+        public void Menu_LojaForaDoAr_AvisaEListaAsEntradasFixas()
+        {
+            LojaForaDoAr();
+            Abrir("1");
+
+            Assert.StartsWith("Erro: ", Alerta());
+            Assert.Equal(new[] { "Home", "Departamentos", "Destaques", "Sobre a Loja", "Atendimento" }, Tocaveis);
+        }
+
+        // A loja para de responder depois do menu: cada página avisa em vez de derrubar o app.
+        [Theory]
+        [InlineData("Home")]
+        [InlineData("Departamentos")]
+        [InlineData("Destaques")]
+        [InlineData("Lançamentos")]
+        [InlineData("Outlet")]
+        [InlineData("Presentes")]
+        [InlineData("Sobre a Loja")]
+        [InlineData("Atendimento")]
+        [InlineData("Procurar")]
+        public void Paginas_LojaForaDoArAoAbrir_Avisam(string entrada)
+        {
+            Abrir("1");
+            if (entrada == "Procurar") Tocar("Home");
+            LojaForaDoAr();
+            if (entrada == "Procurar")
+                Digitar("Procurar", "camisa");
+            else if (entrada == "Outlet")
+            {
+                tel.App.MainPage.Navigation.PushAsync(new PaginaAdd2());
+                Assentar();
+            }
+            else
+                Tocar(entrada);
+
+            Assert.StartsWith("Erro: ", Alerta());
+        }
+
+        [Fact]
         public void Home_MostraBannersDepartamentosMarcasECampeoes()
         {
             Abrir("1");
@@ -122,6 +161,8 @@ namespace lorsaRa.Tests
             Assert.Equal(codigo, Assert.Single(loja.Registros("LogDestaques", cliente)).GetProperty("Produto").GetInt32());
             Voltar();
 
+            Tocar("Procurar:");
+            Assert.Contains(quantidade, Tela);
             Digitar("Procurar", "boné");
             Assert.Contains("2 itens", Tela);
             Assert.Equal(new[] { "BONÉ ABA CURVA", "BONÉ TRUCKER" }, Tocaveis.Skip(1).Select(t => t.Split(" | ")[0]));

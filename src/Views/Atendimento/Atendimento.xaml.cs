@@ -44,17 +44,24 @@ namespace lorsaRa.Views.Atendimento
 
         private async void inicio()
         {
-            Controls.AtendimentoDaLoja locations = new Controls.AtendimentoDaLoja();
-            await locations.GetSobreLoja();
-            // Must follow the awaited load; the label is filled only after the service has
-            // answered.
-            _texto = locations._texto;
-            txtTexto.FontSize = TamanhoFonte();
-            // Each item overwrites the label, so only the last text shows; an empty collection
-            // leaves the label blank.
-            foreach (var items in _texto)
+            try
             {
-                txtTexto.Text = items.Texto.ToString();
+                Controls.AtendimentoDaLoja locations = new Controls.AtendimentoDaLoja();
+                await locations.GetSobreLoja();
+                // Must follow the awaited load; the label is filled only after the service has
+                // answered.
+                _texto = locations._texto;
+                txtTexto.FontSize = TamanhoFonte();
+                // Each item overwrites the label, so only the last text shows; an empty collection
+                // leaves the label blank.
+                foreach (var items in _texto)
+                {
+                    txtTexto.Text = items.Texto.ToString();
+                }
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Erro", ex.Message, "ok");
             }
         }
         /// <summary>

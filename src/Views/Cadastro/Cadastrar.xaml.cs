@@ -63,10 +63,9 @@ namespace lorsaRa.Views.Cadastro
         private async void Button_Clicked_Cadastro(object sender, EventArgs e)
         {
             var nome = txtNome.Text;
-            // Entry.Text is null until the user types, so an empty username, e-mail or
-            // confirmation field throws here before any alert is shown.
-            var login = txtUsuario.Text.ToLower();
-            var email = txtEmail.Text.ToLower();
+            // Entry.Text is null until the user types, so an untouched field is read as empty.
+            var login = (txtUsuario.Text ?? string.Empty).ToLower();
+            var email = (txtEmail.Text ?? string.Empty).ToLower();
 
             var ddd = txtDDD.Text;
             var celular = txtCelular.Text;
@@ -74,8 +73,13 @@ namespace lorsaRa.Views.Cadastro
 
             var senha = txtSenha.Text;
             var confSenha = txtConfSenha.Text;
-            var confEmail = txtConfEmail.Text.ToLower();
-            // Throws if no country was picked, because SelectedIndex is then -1.
+            var confEmail = (txtConfEmail.Text ?? string.Empty).ToLower();
+            // SelectedIndex is -1 while no country is picked.
+            if (txtPais.SelectedIndex < 0)
+            {
+                await DisplayAlert("Erro", "Selecione um País", "ok");
+                return;
+            }
             var pais = txtPais.Items[txtPais.SelectedIndex];
 
             //Verificar se o email é igual
@@ -130,8 +134,8 @@ namespace lorsaRa.Views.Cadastro
 
         /// <summary>
         /// Shows an alert for each duplicate code the server returns. The codes combine as a
-        /// bitmask: user = 1, e-mail = 2, phone = 4, so 3 = 1 + 2 and 7 = 1 + 2 + 4. The 6
-        /// combination has no case, and any unlisted value shows nothing.
+        /// bitmask: user = 1, e-mail = 2, phone = 4, so 3 = 1 + 2 and 7 = 1 + 2 + 4. Any unlisted
+        /// value shows nothing.
         /// </summary>
         public async void RespostaCadastro(int valor)
         {
@@ -152,6 +156,9 @@ namespace lorsaRa.Views.Cadastro
                     break;
                 case 5:
                     await DisplayAlert("Erro", "Usuário, ddd e celular já cadastrados!", "ok");
+                    break;
+                case 6:
+                    await DisplayAlert("Erro", "E-mail, ddd e celular já cadastrados!", "ok");
                     break;
                 case 7:
                     await DisplayAlert("Erro", "Usuário, e-mail, ddd e celular já cadastrados!", "ok");

@@ -206,85 +206,92 @@ namespace lorsaRa.Views.Home
 
         async void DescCarroselProduto()
         {
-            // One loader instance is reused for all six products, and each slot reads its
-            // _produtos right after its own fetch.
-            var detalhes = new lorsaRa.Controls.ProdutosCarroselHome();
-
-            await detalhes.GetProdutosPortugues(produto1.ToString().Trim());
-
-            // If several rows come back, the last one wins. If none come back, the slot keeps its
-            // previous text.
-            foreach (var Descricao in detalhes._produtos)
+            try
             {
-                Preferences.Set("atualizarPagina", "0");
+                // One loader instance is reused for all six products, and each slot reads its
+                // _produtos right after its own fetch.
+                var detalhes = new lorsaRa.Controls.ProdutosCarroselHome();
 
-                txtDesacricaoPro1.Text = Descricao.Descricao.ToString();
-                // ValorNovo is shown with its default ToString, so the format follows the device
-                // culture.
-                txtValorPro1.Text = Descricao.ValorNovo.ToString();
+                await detalhes.GetProdutosPortugues(produto1.ToString().Trim());
 
+                // If several rows come back, the last one wins. If none come back, the slot keeps its
+                // previous text.
+                foreach (var Descricao in detalhes._produtos)
+                {
+                    Preferences.Set("atualizarPagina", "0");
+
+                    txtDesacricaoPro1.Text = Descricao.Descricao.ToString();
+                    // ValorNovo is shown with its default ToString, so the format follows the device
+                    // culture.
+                    txtValorPro1.Text = Descricao.ValorNovo.ToString();
+
+                }
+
+                await detalhes.GetProdutosPortugues(produto2.ToString().Trim());
+
+                foreach (var Descricao in detalhes._produtos)
+                {
+                    Preferences.Set("atualizarPagina", "0");
+
+                    txtDesacricaoPro2.Text = Descricao.Descricao.ToString();
+                    txtValorPro2.Text = Descricao.ValorNovo.ToString();
+
+                }
+
+                await detalhes.GetProdutosPortugues(produto3.ToString().Trim());
+
+                foreach (var Descricao in detalhes._produtos)
+                {
+                    Preferences.Set("atualizarPagina", "0");
+
+                    txtDesacricaoPro3.Text = Descricao.Descricao.ToString();
+                    txtValorPro3.Text = Descricao.ValorNovo.ToString();
+
+                }
+
+                await detalhes.GetProdutosPortugues(produto4.ToString().Trim());
+
+                foreach (var Descricao in detalhes._produtos)
+                {
+                    Preferences.Set("atualizarPagina", "0");
+
+                    txtDesacricaoPro4.Text = Descricao.Descricao.ToString();
+                    txtValorPro4.Text = Descricao.ValorNovo.ToString();
+
+                }
+
+                await detalhes.GetProdutosPortugues(produto5.ToString().Trim());
+
+                foreach (var Descricao in detalhes._produtos)
+                {
+                    Preferences.Set("atualizarPagina", "0");
+
+                    txtDesacricaoPro5.Text = Descricao.Descricao.ToString();
+                    txtValorPro5.Text = Descricao.ValorNovo.ToString();
+
+                }
+
+                await detalhes.GetProdutosPortugues(produto6.ToString().Trim());
+                foreach (var Descricao in detalhes._produtos)
+                {
+                    Preferences.Set("atualizarPagina", "0");
+
+                    txtDesacricaoPro6.Text = Descricao.Descricao.ToString();
+                    txtValorPro6.Text = Descricao.ValorNovo.ToString();
+
+                }
+
+                // The loading image and spinner are hidden only after all six fetches finish. If any
+                // fetch throws, they stay visible and Visivel is never called.
+                imgCarregando.IsVisible = false;
+                actCarregando.IsVisible = false;
+
+                Visivel();
             }
-
-            await detalhes.GetProdutosPortugues(produto2.ToString().Trim());
-
-            foreach (var Descricao in detalhes._produtos)
+            catch (Exception ex)
             {
-                Preferences.Set("atualizarPagina", "0");
-
-                txtDesacricaoPro2.Text = Descricao.Descricao.ToString();
-                txtValorPro2.Text = Descricao.ValorNovo.ToString();
-
+                await DisplayAlert("Erro", ex.Message, "ok");
             }
-
-            await detalhes.GetProdutosPortugues(produto3.ToString().Trim());
-
-            foreach (var Descricao in detalhes._produtos)
-            {
-                Preferences.Set("atualizarPagina", "0");
-
-                txtDesacricaoPro3.Text = Descricao.Descricao.ToString();
-                txtValorPro3.Text = Descricao.ValorNovo.ToString();
-
-            }
-
-            await detalhes.GetProdutosPortugues(produto4.ToString().Trim());
-
-            foreach (var Descricao in detalhes._produtos)
-            {
-                Preferences.Set("atualizarPagina", "0");
-
-                txtDesacricaoPro4.Text = Descricao.Descricao.ToString();
-                txtValorPro4.Text = Descricao.ValorNovo.ToString();
-
-            }
-
-            await detalhes.GetProdutosPortugues(produto5.ToString().Trim());
-
-            foreach (var Descricao in detalhes._produtos)
-            {
-                Preferences.Set("atualizarPagina", "0");
-
-                txtDesacricaoPro5.Text = Descricao.Descricao.ToString();
-                txtValorPro5.Text = Descricao.ValorNovo.ToString();
-
-            }
-
-            await detalhes.GetProdutosPortugues(produto6.ToString().Trim());
-            foreach (var Descricao in detalhes._produtos)
-            {
-                Preferences.Set("atualizarPagina", "0");
-
-                txtDesacricaoPro6.Text = Descricao.Descricao.ToString();
-                txtValorPro6.Text = Descricao.ValorNovo.ToString();
-
-            }
-
-            // The loading image and spinner are hidden only after all six fetches finish. If any
-            // fetch throws, they stay visible and Visivel is never called.
-            imgCarregando.IsVisible = false;
-            actCarregando.IsVisible = false;
-
-            Visivel();
         }
 
         async void btPesquisa_Completed(object sender, EventArgs e)

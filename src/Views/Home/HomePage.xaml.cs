@@ -121,72 +121,79 @@ namespace lorsaRa.Views.Home
         /// </summary>
         private async void BannerPortugues()
         {
-            Banners ban = new Banners();
-            // The table must already have its ten columns from the constructor; indexes 0-3 are
-            // read as banners and 4-9 as product codes, so column order defines meaning. An empty
-            // result makes Rows[0] throw and leaves the page on the loading indicator.
-            dt = await ban.BannerseProtuguesVitrine(dt); //Pegando a listagem de banners
-            banner1 = dt.Rows[0][0].ToString();
-            banner2 = dt.Rows[0][1].ToString();
-            banner3 = dt.Rows[0][2].ToString();
-            banner4 = dt.Rows[0][3].ToString();
+            try
+            {
+                Banners ban = new Banners();
+                // The table must already have its ten columns from the constructor; indexes 0-3 are
+                // read as banners and 4-9 as product codes, so column order defines meaning. An empty
+                // result makes Rows[0] throw and leaves the page on the loading indicator.
+                dt = await ban.BannerseProtuguesVitrine(dt); //Pegando a listagem de banners
+                banner1 = dt.Rows[0][0].ToString();
+                banner2 = dt.Rows[0][1].ToString();
+                banner3 = dt.Rows[0][2].ToString();
+                banner4 = dt.Rows[0][3].ToString();
 
-            produto1 = dt.Rows[0][4].ToString();
-            produto2 = dt.Rows[0][5].ToString();
-            produto3 = dt.Rows[0][6].ToString();
-            produto4 = dt.Rows[0][7].ToString();
-            produto5 = dt.Rows[0][8].ToString();
-            produto6 = dt.Rows[0][9].ToString();
+                produto1 = dt.Rows[0][4].ToString();
+                produto2 = dt.Rows[0][5].ToString();
+                produto3 = dt.Rows[0][6].ToString();
+                produto4 = dt.Rows[0][7].ToString();
+                produto5 = dt.Rows[0][8].ToString();
+                produto6 = dt.Rows[0][9].ToString();
 
-            // Expects at least six rows, one category per row: column 0 is the display name and
-            // column 1 its numeric code. Fewer than six rows throws on the missing index.
-            dt2 = await ban.BannerseProtuguesDPVitrine(dt2); //Pegando a listagem de departamentos
-            lbCir1.Text = dt2.Rows[0][0].ToString();
-            lbCir2.Text = dt2.Rows[1][0].ToString();
-            lbCir3.Text = dt2.Rows[2][0].ToString();
-            lbCir4.Text = dt2.Rows[3][0].ToString();
-            lbCir5.Text = dt2.Rows[4][0].ToString();
-            lbCir6.Text = dt2.Rows[5][0].ToString();
-            //Alimentando os CODs
-            codcir1 = int.Parse(dt2.Rows[0][1].ToString());
-            codcir2 = int.Parse(dt2.Rows[1][1].ToString());
-            codcir3 = int.Parse(dt2.Rows[2][1].ToString());
-            codcir4 = int.Parse(dt2.Rows[3][1].ToString());
-            codcir5 = int.Parse(dt2.Rows[4][1].ToString());
-            codcir6 = int.Parse(dt2.Rows[5][1].ToString());
+                // Expects at least six rows, one category per row: column 0 is the display name and
+                // column 1 its numeric code. Fewer than six rows throws on the missing index.
+                dt2 = await ban.BannerseProtuguesDPVitrine(dt2); //Pegando a listagem de departamentos
+                lbCir1.Text = dt2.Rows[0][0].ToString();
+                lbCir2.Text = dt2.Rows[1][0].ToString();
+                lbCir3.Text = dt2.Rows[2][0].ToString();
+                lbCir4.Text = dt2.Rows[3][0].ToString();
+                lbCir5.Text = dt2.Rows[4][0].ToString();
+                lbCir6.Text = dt2.Rows[5][0].ToString();
+                //Alimentando os CODs
+                codcir1 = int.Parse(dt2.Rows[0][1].ToString());
+                codcir2 = int.Parse(dt2.Rows[1][1].ToString());
+                codcir3 = int.Parse(dt2.Rows[2][1].ToString());
+                codcir4 = int.Parse(dt2.Rows[3][1].ToString());
+                codcir5 = int.Parse(dt2.Rows[4][1].ToString());
+                codcir6 = int.Parse(dt2.Rows[5][1].ToString());
 
-            // Brands arrive as a single row of alternating pairs: even columns are codes, odd
-            // columns are names. For brand n the code is column 2(n-1) and the name is 2(n-1)+1,
-            // so brand 3 reads columns 4 and 5.
-            dt3 = await ban.BannerseProtuguesMarcas(dt3); //Pegando a listagem de Marca
-            //Codigos de Marcas
-            marca1 = dt3.Rows[0][0].ToString();
-            marca2 = dt3.Rows[0][2].ToString();
-            marca3 = dt3.Rows[0][4].ToString();
-            marca4 = dt3.Rows[0][6].ToString();
-            marca5 = dt3.Rows[0][8].ToString();
-            marca6 = dt3.Rows[0][10].ToString();
-            //Nome de Marcas
-            nomemarca1 = dt3.Rows[0][1].ToString();
-            nomemarca2 = dt3.Rows[0][3].ToString();
-            nomemarca3 = dt3.Rows[0][5].ToString();
-            nomemarca4 = dt3.Rows[0][7].ToString();
-            nomemarca5 = dt3.Rows[0][9].ToString();
-            nomemarca6 = dt3.Rows[0][11].ToString();
+                // Brands arrive as a single row of alternating pairs: even columns are codes, odd
+                // columns are names. For brand n the code is column 2(n-1) and the name is 2(n-1)+1,
+                // so brand 3 reads columns 4 and 5.
+                dt3 = await ban.BannerseProtuguesMarcas(dt3); //Pegando a listagem de Marca
+                //Codigos de Marcas
+                marca1 = dt3.Rows[0][0].ToString();
+                marca2 = dt3.Rows[0][2].ToString();
+                marca3 = dt3.Rows[0][4].ToString();
+                marca4 = dt3.Rows[0][6].ToString();
+                marca5 = dt3.Rows[0][8].ToString();
+                marca6 = dt3.Rows[0][10].ToString();
+                //Nome de Marcas
+                nomemarca1 = dt3.Rows[0][1].ToString();
+                nomemarca2 = dt3.Rows[0][3].ToString();
+                nomemarca3 = dt3.Rows[0][5].ToString();
+                nomemarca4 = dt3.Rows[0][7].ToString();
+                nomemarca5 = dt3.Rows[0][9].ToString();
+                nomemarca6 = dt3.Rows[0][11].ToString();
 
-            // Alimentando os banners caso esteja tudo ok
-            ImagensPortugues();
+                // Alimentando os banners caso esteja tudo ok
+                ImagensPortugues();
 
-            DescCarroselProduto();
+                DescCarroselProduto();
 
-            // Loading indicators are hidden only on the success path; any exception earlier in
-            // this method leaves them showing.
-            imgCarregando.IsVisible = false;
-            actCarregando.IsVisible = false;
+                // Loading indicators are hidden only on the success path; any exception earlier in
+                // this method leaves them showing.
+                imgCarregando.IsVisible = false;
+                actCarregando.IsVisible = false;
 
-            Visivel();
-            // Calls the base page's OnAppearing directly, outside the normal appearing lifecycle.
-            base.OnAppearing();
+                Visivel();
+                // Calls the base page's OnAppearing directly, outside the normal appearing lifecycle.
+                base.OnAppearing();
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Erro", ex.Message, "ok");
+            }
         }
         /// <summary>
         /// Hides every data-driven widget so nothing appears with empty content while the service

@@ -45,7 +45,7 @@ namespace lorsaRa.Views.PaginaAdicional1
                     ((NavigationPage)Application.Current.MainPage).BarTextColor = Color.White;
                     ((NavigationPage)Application.Current.MainPage).BackgroundColor = Color.FromHex("#2c2c2c");
                     // inicio is async void and not awaited, so a failed request or bad JSON is not
-                    // caught by this try block and the alert never shows for it.
+                    // caught by this try block; inicio shows the alert for it.
                     inicio();
                 }
                 catch (Exception ex)
@@ -58,7 +58,14 @@ namespace lorsaRa.Views.PaginaAdicional1
 
         private async void inicio()
         {
-            await GetProdutosVitrine();
+            try
+            {
+                await GetProdutosVitrine();
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Erro", ex.Message, "ok");
+            }
         }
 
 

@@ -57,8 +57,15 @@ namespace lorsaRa.Views.PaginaAdicional2
         //fazendo a requisição de inicio
         private async void inicio()
         {
-            //requisicao de produtos
-            await GetProdutosVitrine();
+            try
+            {
+                //requisicao de produtos
+                await GetProdutosVitrine();
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Erro", ex.Message, "ok");
+            }
         }
 
 
@@ -67,8 +74,8 @@ namespace lorsaRa.Views.PaginaAdicional2
 
         /// <summary>
         /// Loads the featured list from Url, binds it, sets the item count, then hides the loading
-        /// image and spinner. A failed request or bad JSON throws out of the async void caller, so
-        /// the spinner stays visible and the constructor's catch never sees it.
+        /// image and spinner. A failed request or bad JSON throws to inicio, which shows it as an
+        /// alert; the spinner stays visible and the constructor's catch never sees it.
         /// </summary>
         async Task<ObservableCollection<ListaProdutosVitrines>> GetProdutosVitrine()
         {

@@ -57,7 +57,14 @@ namespace lorsaRa.Views.PaginaAdicional3
         /// </summary>
         private async void inicio()
         {
-            await GetProdutosVitrine();
+            try
+            {
+                await GetProdutosVitrine();
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Erro", ex.Message, "ok");
+            }
         }
 
         private async Task<ObservableCollection<ListaProdutosVitrines>> GetProdutosVitrine()

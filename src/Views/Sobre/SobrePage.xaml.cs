@@ -51,15 +51,22 @@ namespace lorsaRa.Views.Sobre
         /// </summary>
         async void inicio()
         {
-            SobreALoja sobreALoja = new SobreALoja();
-            await sobreALoja.GetSobreLoja();
-            _texto = sobreALoja._texto;
-            txtTexto.FontSize = TamanhoFonte();
-            // Each row overwrites the label, so only the last row's text is shown; an empty
-            // collection leaves the label blank.
-            foreach (var item in _texto)
+            try
             {
-                txtTexto.Text = item.Texto.ToString();
+                SobreALoja sobreALoja = new SobreALoja();
+                await sobreALoja.GetSobreLoja();
+                _texto = sobreALoja._texto;
+                txtTexto.FontSize = TamanhoFonte();
+                // Each row overwrites the label, so only the last row's text is shown; an empty
+                // collection leaves the label blank.
+                foreach (var item in _texto)
+                {
+                    txtTexto.Text = item.Texto.ToString();
+                }
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Erro", ex.Message, "ok");
             }
         }
 

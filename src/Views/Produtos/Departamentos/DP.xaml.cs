@@ -68,31 +68,38 @@ namespace lorsaRa.Views.Produtos.Departamentos
         /// </summary>
         private async void Inicio(int codigo)
         {
-            var pesquisa = new PesquisaPorDp();
-            await pesquisa.GetPesquisaPorDP(codigo);
-            listaProduto.ItemsSource = pesquisa._produtos;
-            ListaPesquisaFiltros = pesquisa._produtos;
-            ListaProdutosPesquisaFiltrosNovo = pesquisa._NewProdutos;
-            quantidade = pesquisa._produtos.Count;
-            // Only counts above 1 take "itens"; 0 and 1 both read "item".
-            if (quantidade > 1)
+            try
             {
-                txtQuantidadeItens.Text = quantidade.ToString() + " itens";
+                var pesquisa = new PesquisaPorDp();
+                await pesquisa.GetPesquisaPorDP(codigo);
+                listaProduto.ItemsSource = pesquisa._produtos;
+                ListaPesquisaFiltros = pesquisa._produtos;
+                ListaProdutosPesquisaFiltrosNovo = pesquisa._NewProdutos;
+                quantidade = pesquisa._produtos.Count;
+                // Only counts above 1 take "itens"; 0 and 1 both read "item".
+                if (quantidade > 1)
+                {
+                    txtQuantidadeItens.Text = quantidade.ToString() + " itens";
+                }
+                else
+                {
+                    txtQuantidadeItens.Text = quantidade.ToString() + " item";
+                }
+                // With zero products the user is warned and sent back to the root page instead of
+                // seeing an empty list.
+                if (quantidade == 0)
+                {
+                    await DisplayAlert("Aviso", "Nenhum produto no departamento encontrado!", "ok");
+                    VoltarPagina();                
+                }
+                imgCarregando.IsVisible = false;
+                actCarregando.IsVisible = false;
+                base.OnAppearing();
             }
-            else
+            catch (Exception ex)
             {
-                txtQuantidadeItens.Text = quantidade.ToString() + " item";
+                await DisplayAlert("Erro", ex.Message, "ok");
             }
-            // With zero products the user is warned and sent back to the root page instead of
-            // seeing an empty list.
-            if (quantidade == 0)
-            {
-                await DisplayAlert("Aviso", "Nenhum produto no departamento encontrado!", "ok");
-                VoltarPagina();                
-            }
-            imgCarregando.IsVisible = false;
-            actCarregando.IsVisible = false;
-            base.OnAppearing();
         }
 
         async void listaProduto_ItemTapped(object sender, ItemTappedEventArgs e)
@@ -110,8 +117,8 @@ namespace lorsaRa.Views.Produtos.Departamentos
 
         private async void btPesquisa_Completed(object sender, EventArgs e)
         {
-            // btPesquisa.Text.Trim() assumes Text is not null; the XAML starts it as "".
-            if (!string.IsNullOrEmpty(btPesquisa.Text.Trim()))
+            // A null or blank text does nothing; the XAML starts it as "".
+            if (!string.IsNullOrEmpty(btPesquisa.Text?.Trim()))
             {
                 Detalhes = btPesquisa.Text.Trim();
 

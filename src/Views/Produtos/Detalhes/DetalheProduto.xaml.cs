@@ -222,27 +222,33 @@ namespace lorsaRa.Views.Produtos.Detalhes
         }
 
         /// <summary>
-        /// Runs the four loads one after another and reveals the page only after all finish. As
-        /// async void, an exception in any step is not observed by the caller and the page stays on
-        /// the loading view.
+        /// Runs the four loads one after another and reveals the page only after all finish. An
+        /// exception in any step is shown as an alert and the page stays on the loading view.
         /// </summary>
         private async void Inicio(string produto)
         {
+            try
+            {
             
           
-            // The carousel is filled first; Dados must finish before VistosUsuario only in the
-            // sense that all run in order, and VisivelTela waits for every step.
-            await ImagensProdutos(produto);
-            await Dados(produto);
-            await OsMaisVistos(produto);
-            await VistosUsuario(produto);
+                // The carousel is filled first; Dados must finish before VistosUsuario only in the
+                // sense that all run in order, and VisivelTela waits for every step.
+                await ImagensProdutos(produto);
+                await Dados(produto);
+                await OsMaisVistos(produto);
+                await VistosUsuario(produto);
             
 
-            VisivelTela();
+                VisivelTela();
 
             
            
 
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Erro", ex.Message, "ok");
+            }
         }
 
 
@@ -403,13 +409,13 @@ namespace lorsaRa.Views.Produtos.Detalhes
 
             //Busca as informações dos produtos.
             dtProdutos = await _itens.GetProdutosPortugues(codProduto, int.Parse(cliente));
+            dt.Rows.Clear();
             foreach (DetalheProdutos p in dtProdutos)
             {
                //Insere na variavel.
                 dt.Rows.Add();
                 // Every product returned writes into row 0, so when several products come back the
-                // last one wins; a row is still appended per product, so dt grows with each reload
-                // of the page.
+                // last one wins; the rows of an earlier load are cleared first.
                 dt.Rows[0][0] = p.Codigo.ToString();
                 dt.Rows[0][1] = p.CodigoPdv.ToString();
                 dt.Rows[0][2] = p.Descricao.ToString();

@@ -210,6 +210,7 @@ namespace lorsaRa.Views.Produtos.Filtro
         public string FiltroDeLinha()
         {
             string retorno = "";
+            returnlinha = "";
 
             System.Data.DataTable dt = new System.Data.DataTable();
             dt.Columns.Add("coluna1");
@@ -254,6 +255,7 @@ namespace lorsaRa.Views.Produtos.Filtro
         public string FiltroDeFornecedor()
         {
             string retorno = "";
+            returnfornecedor = "";
 
             System.Data.DataTable dt = new System.Data.DataTable();
             dt.Columns.Add("coluna1");
@@ -294,6 +296,7 @@ namespace lorsaRa.Views.Produtos.Filtro
         public string FiltroDeTamanho()
         {
             string retorno = "";
+            returntamanho = "";
 
             System.Data.DataTable dt = new System.Data.DataTable();
             dt.Columns.Add("coluna1");
@@ -333,6 +336,7 @@ namespace lorsaRa.Views.Produtos.Filtro
         public string FiltroDeCores()
         {
             string retorno = "";
+            returncores = "";
 
             System.Data.DataTable dt = new System.Data.DataTable();
             dt.Columns.Add("coluna1");

@@ -47,10 +47,17 @@ namespace lorsaRa.Views.Produtos.FiltrosDP
         /// </summary>
         private async void inicio()
         {
-            PesquisaFiltrosDP pesquisa = new PesquisaFiltrosDP();
-            await pesquisa.GetFiltrosDP();
-            listaProduto.ItemsSource = pesquisa._produtos;
-            base.OnAppearing();
+            try
+            {
+                PesquisaFiltrosDP pesquisa = new PesquisaFiltrosDP();
+                await pesquisa.GetFiltrosDP();
+                listaProduto.ItemsSource = pesquisa._produtos;
+                base.OnAppearing();
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Erro", ex.Message, "ok");
+            }
         }
         private async void listaProduto_ItemTapped(object sender, ItemTappedEventArgs e)
         {

@@ -71,43 +71,50 @@ namespace lorsaRa.Views.Produtos.Marcas
 
         private async void Inicio(int codigo)
         {
-
-            lorsaRa.Controls.PesquisaMarca pesquisa = new lorsaRa.Controls.PesquisaMarca();
-
-            await pesquisa.GetPesquisaPorMarca(codigo);
-
-            listaProduto.ItemsSource = pesquisa._produtos;
-
-            ListaPesquisaFiltros = pesquisa._produtos;
-            ListaProdutosPesquisaFiltrosNovo = pesquisa._NewProdutos;
-
-
-            quantidade = pesquisa._produtos.Count;
-
-            // Counts 0 and 1 both use the singular "item".
-            if (quantidade > 1)
+            try
             {
-                txtQuantidadeItens.Text = quantidade.ToString() + " itens";
+
+                lorsaRa.Controls.PesquisaMarca pesquisa = new lorsaRa.Controls.PesquisaMarca();
+
+                await pesquisa.GetPesquisaPorMarca(codigo);
+
+                listaProduto.ItemsSource = pesquisa._produtos;
+
+                ListaPesquisaFiltros = pesquisa._produtos;
+                ListaProdutosPesquisaFiltrosNovo = pesquisa._NewProdutos;
+
+
+                quantidade = pesquisa._produtos.Count;
+
+                // Counts 0 and 1 both use the singular "item".
+                if (quantidade > 1)
+                {
+                    txtQuantidadeItens.Text = quantidade.ToString() + " itens";
+                }
+                else
+                {
+                    txtQuantidadeItens.Text = quantidade.ToString() + " item";
+                }
+
+                // With no products, the alert is awaited first and then the app returns to the root
+                // page. VoltarPagina is not awaited, so the spinner is still hidden below.
+                if (quantidade == 0)
+                {
+                    await DisplayAlert("Aviso", "Nenhum produto da marca encontrada!", "ok");
+                    VoltarPagina();
+
+                }
+                imgCarregando.IsVisible = false;
+                actCarregando.IsVisible = false;
+
+                // This calls the base implementation, not this page's override, so the refresh check
+                // does not run here.
+                base.OnAppearing();
             }
-            else
+            catch (Exception ex)
             {
-                txtQuantidadeItens.Text = quantidade.ToString() + " item";
+                await DisplayAlert("Erro", ex.Message, "ok");
             }
-
-            // With no products, the alert is awaited first and then the app returns to the root
-            // page. VoltarPagina is not awaited, so the spinner is still hidden below.
-            if (quantidade == 0)
-            {
-                await DisplayAlert("Aviso", "Nenhum produto da marca encontrada!", "ok");
-                VoltarPagina();
-
-            }
-            imgCarregando.IsVisible = false;
-            actCarregando.IsVisible = false;
-
-            // This calls the base implementation, not this page's override, so the refresh check
-            // does not run here.
-            base.OnAppearing();
         }
 
 
@@ -131,7 +138,7 @@ namespace lorsaRa.Views.Produtos.Marcas
 
         private async void btPesquisa_Completed(object sender, EventArgs e)
         {
-            if (!string.IsNullOrEmpty(btPesquisa.Text.Trim()))
+            if (!string.IsNullOrEmpty(btPesquisa.Text?.Trim()))
             {
                 Detalhes = btPesquisa.Text.Trim();
                 string usuaraio = Preferences.Get("usuario", string.Empty);

@@ -54,7 +54,14 @@ namespace lorsaRa.Views.Produtos.Prod
 
         async void inicio()
         {
-            await GetProdutosVitrine();
+            try
+            {
+                await GetProdutosVitrine();
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Erro", ex.Message, "ok");
+            }
         }
 
 
@@ -127,7 +134,7 @@ namespace lorsaRa.Views.Produtos.Prod
         {
             // Whitespace-only text is ignored, but the untrimmed text is what gets sent to the
             // search.
-            if (!string.IsNullOrEmpty(btPesquisa.Text.Trim()))
+            if (!string.IsNullOrEmpty(btPesquisa.Text?.Trim()))
             {
                 string cliente = Preferences.Get("usuario", string.Empty);
                 var produtos = new Controls.PesquisaBarraDeProdutos();

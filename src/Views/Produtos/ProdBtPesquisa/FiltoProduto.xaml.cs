@@ -70,26 +70,33 @@ namespace lorsaRa.Views.Produtos.ProdBtPesquisa
         /// </summary>
         async void inicio(string detalhes)
         {
-            Preferences.Set("atualizarPagina", "0");
-            Controls.PesquisaDeFiltros pesquisa = new Controls.PesquisaDeFiltros();
-            await pesquisa.Filtrar();
-            listaProduto.ItemsSource = pesquisa._produtos;
-            ListaPesquisaFiltros = pesquisa._produtos;
-            int quanTds = pesquisa._produtos.Count;
-            // A count of 0 or 1 uses the singular: 0 gives "0 item", 2 gives "2 itens".
-            if (quanTds > 1)
+            try
             {
-                txtQuantidadeItens.Text = quanTds.ToString() + " itens";
-            }
-            else
-            {
-                txtQuantidadeItens.Text = quanTds.ToString() + " item";
-            }
+                Preferences.Set("atualizarPagina", "0");
+                Controls.PesquisaDeFiltros pesquisa = new Controls.PesquisaDeFiltros();
+                await pesquisa.Filtrar();
+                listaProduto.ItemsSource = pesquisa._produtos;
+                ListaPesquisaFiltros = pesquisa._produtos;
+                int quanTds = pesquisa._produtos.Count;
+                // A count of 0 or 1 uses the singular: 0 gives "0 item", 2 gives "2 itens".
+                if (quanTds > 1)
+                {
+                    txtQuantidadeItens.Text = quanTds.ToString() + " itens";
+                }
+                else
+                {
+                    txtQuantidadeItens.Text = quanTds.ToString() + " item";
+                }
 
          
-            imgCarregando.IsVisible = false;
-            actCarregando.IsVisible = false;
-            base.OnAppearing();
+                imgCarregando.IsVisible = false;
+                actCarregando.IsVisible = false;
+                base.OnAppearing();
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Erro", ex.Message, "ok");
+            }
         }
 
         async void listaProduto_ItemTapped(object sender, ItemTappedEventArgs e)
@@ -106,7 +113,7 @@ namespace lorsaRa.Views.Produtos.ProdBtPesquisa
 
         async void btPesquisa_Completed(object sender, EventArgs e)
         {
-            if (!string.IsNullOrEmpty(btPesquisa.Text.Trim()))
+            if (!string.IsNullOrEmpty(btPesquisa.Text?.Trim()))
             {
                 
                 Detalhes = btPesquisa.Text.Trim();

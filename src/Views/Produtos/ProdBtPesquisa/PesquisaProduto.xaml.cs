@@ -41,7 +41,7 @@ namespace lorsaRa.Views.Produtos.ProdBtPesquisa
                     {
                         case 1:
                             inicio(detalhes);
-                            Preferences.Get("atualizarPagina", "0");
+                            Preferences.Set("atualizarPagina", "0");
                             break;
 
                         case 2:
@@ -66,29 +66,36 @@ namespace lorsaRa.Views.Produtos.ProdBtPesquisa
         }
         private async void inicio(string detalhes)
         {
-            var usuario = Preferences.Get("usuario", string.Empty);
-            Controls.PesquisaBarraDeProdutos Pesquisa = new Controls.PesquisaBarraDeProdutos();
-            // The "usuario" preference must hold an integer. If it is unset, the empty default
-            // makes int.Parse throw.
-            await Pesquisa.GetPesquisaBarraDeProdutos(detalhes, int.Parse(usuario));
-            listaProduto.ItemsSource = Pesquisa._produtos;
-            ListaPesquisaFiltros = Pesquisa._produtos;
-            int count = Pesquisa._produtos.Count;
-            if (count > 1)
+            try
             {
-                txtQuantidadeItens.Text = count.ToString() + " itens";
-            }
-            else
-            {
-                txtQuantidadeItens.Text = count.ToString() + " item";
-            }
+                var usuario = Preferences.Get("usuario", string.Empty);
+                Controls.PesquisaBarraDeProdutos Pesquisa = new Controls.PesquisaBarraDeProdutos();
+                // The "usuario" preference must hold an integer. If it is unset, the empty default
+                // makes int.Parse throw.
+                await Pesquisa.GetPesquisaBarraDeProdutos(detalhes, int.Parse(usuario));
+                listaProduto.ItemsSource = Pesquisa._produtos;
+                ListaPesquisaFiltros = Pesquisa._produtos;
+                int count = Pesquisa._produtos.Count;
+                if (count > 1)
+                {
+                    txtQuantidadeItens.Text = count.ToString() + " itens";
+                }
+                else
+                {
+                    txtQuantidadeItens.Text = count.ToString() + " item";
+                }
 
-            // The loading logo and spinner are hidden only after the first search finishes, and
-            // the second search does not touch them.
-            imgCarregando.IsVisible = false;
+                // The loading logo and spinner are hidden only after the first search finishes, and
+                // the second search does not touch them.
+                imgCarregando.IsVisible = false;
           
-            actCarregando.IsVisible = false;
-            base.OnAppearing();
+                actCarregando.IsVisible = false;
+                base.OnAppearing();
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Erro", ex.Message, "ok");
+            }
         }
 
         private async void listaProduto_ItemTapped(object sender, ItemTappedEventArgs e)
@@ -108,7 +115,7 @@ namespace lorsaRa.Views.Produtos.ProdBtPesquisa
         {
             // Blank or whitespace-only input leaves the current results, count and title
             // unchanged.
-            if (!String.IsNullOrEmpty(btPesquisa.Text.Trim()))
+            if (!String.IsNullOrEmpty(btPesquisa.Text?.Trim()))
             {
                 Detalhes = btPesquisa.Text.Trim();
                 var usuario = Preferences.Get("usuario", string.Empty);
