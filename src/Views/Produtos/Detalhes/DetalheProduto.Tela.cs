@@ -2,13 +2,11 @@ namespace lorsaRa.Views.Produtos.Detalhes {
     using System.Collections.Generic;
     using Xamarin.Forms;
 
-    [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Views/Produtos/Detalhes/DetalheProduto.xaml")]
-    public partial class DetalheProduto : global::Xamarin.Forms.ContentPage {
+    public partial class DetalheProduto : ContentPage {
         /// <summary>
         /// Builds the whole page in code; several controls start hidden, and the loading logo
         /// overlays rows 0 to 4.
         /// </summary>
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
         private void InitializeComponent() {
             BackgroundColor = Color.White;
             Resources.Add("AppBackgroundColor", new Color(0.9333333373069763, 0.9333333373069763, 0.9333333373069763, 1));
@@ -109,13 +107,7 @@ namespace lorsaRa.Views.Produtos.Detalhes {
             Grid.SetColumn(CarroselProdutos, 0);
             Grid.SetColumnSpan(CarroselProdutos, 3);
             Grid.SetRow(CarroselProdutos, 0);
-            var templateCarrossel = new DataTemplate();
-            var carregadorCarrossel = new _parent_Resources_Create0 {
-                parentValues = new object[] { templateCarrossel, CarroselProdutos, grPrincipal, scroll, grMain, layoutRaiz, this },
-                root = this
-            };
-            ((global::Xamarin.Forms.Internals.IDataTemplate)templateCarrossel).LoadTemplate = carregadorCarrossel.LoadDataTemplate;
-            CarroselProdutos.ItemTemplate = templateCarrossel;
+            CarroselProdutos.ItemTemplate = CriarTemplateCarrossel();
             grPrincipal.Children.Add(CarroselProdutos);
             grPrincipal.Children.Add(indicatorView);
 
@@ -214,13 +206,7 @@ namespace lorsaRa.Views.Produtos.Detalhes {
             };
             Grid.SetRow(listaProduto, 11);
             listaProduto.SelectionChanged += listaProduto_SelectionChanged;
-            var templateMaisVistos = new DataTemplate();
-            var carregadorMaisVistos = new _parent_Resources_Create1 {
-                parentValues = new object[] { templateMaisVistos, listaProduto, grProdutos, pilhaProdutos, gradeProdutos, grPrincipal, scroll, grMain, layoutRaiz, this },
-                root = this
-            };
-            ((global::Xamarin.Forms.Internals.IDataTemplate)templateMaisVistos).LoadTemplate = carregadorMaisVistos.LoadDataTemplate;
-            listaProduto.ItemTemplate = templateMaisVistos;
+            listaProduto.ItemTemplate = CriarTemplateProduto();
             grProdutos.Children.Add(listaProduto);
 
             lbUltimosVizualizados = new Label {
@@ -241,13 +227,7 @@ namespace lorsaRa.Views.Produtos.Detalhes {
             };
             Grid.SetRow(listaProdutoUsuario, 13);
             listaProdutoUsuario.SelectionChanged += listaProduto_usuario_SelectionChanged;
-            var templateUltimos = new DataTemplate();
-            var carregadorUltimos = new _parent_Resources_Create2 {
-                parentValues = new object[] { templateUltimos, listaProdutoUsuario, grProdutos, pilhaProdutos, gradeProdutos, grPrincipal, scroll, grMain, layoutRaiz, this },
-                root = this
-            };
-            ((global::Xamarin.Forms.Internals.IDataTemplate)templateUltimos).LoadTemplate = carregadorUltimos.LoadDataTemplate;
-            listaProdutoUsuario.ItemTemplate = templateUltimos;
+            listaProdutoUsuario.ItemTemplate = CriarTemplateProduto();
             grProdutos.Children.Add(listaProdutoUsuario);
 
             pilhaProdutos.Children.Add(grProdutos);
@@ -304,26 +284,5 @@ namespace lorsaRa.Views.Produtos.Detalhes {
         private CollectionView listaProdutoUsuario;
         private Grid gridWhatsaap;
         private Button btWhatsApp;
-
-        // Carregadores dos modelos: 0 as fotos do carrossel, 1 e 2 as listas de produtos.
-        private class _parent_Resources_Create0
-        {
-            public object[] parentValues;
-            public DetalheProduto root;
-
-            public object LoadDataTemplate() => root.CriarTemplateCarrossel().CreateContent();
-        }
-
-        private class _parent_Resources_Create1
-        {
-            public object[] parentValues;
-            public DetalheProduto root;
-
-            public object LoadDataTemplate() => root.CriarTemplateProduto().CreateContent();
-        }
-
-        private class _parent_Resources_Create2 : _parent_Resources_Create1
-        {
-        }
     }
 }
