@@ -12,18 +12,18 @@ namespace lorsaRa.Controls
     public class PesquisaBarraDeProdutos
     {
         readonly HttpClient _client = new HttpClient();
-        public ObservableCollection<global::lorsaRa.Models.PesquisaBarraDeProdutos> _produtos;
+        public ObservableCollection<Models.PesquisaBarraDeProdutos> _produtos;
         public ObservableCollection<DP> _produtosDp;
-        public ObservableCollection<global::lorsaRa.Models.PesquisaMarca> _produtosMarcas;
+        public ObservableCollection<Models.PesquisaMarca> _produtosMarcas;
 
 
-        public async Task<ObservableCollection<global::lorsaRa.Models.PesquisaBarraDeProdutos>> GetPesquisaBarraDeProdutos(object descricao, object cliente)
+        public async Task<ObservableCollection<Models.PesquisaBarraDeProdutos>> GetPesquisaBarraDeProdutos(object descricao, object cliente)
         {
             var url = Conf.Url("https://api.loja.example/api/PesquisaProdutos/?descricao=" + Codificar(descricao) + "&cliente=" + Codificar(cliente));
 
             var content = await _client.GetStringAsync(url);
-            var produtos = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.PesquisaBarraDeProdutos>>(content);
-            _produtos = new ObservableCollection<global::lorsaRa.Models.PesquisaBarraDeProdutos>(produtos);
+            var produtos = JsonConvert.DeserializeObject<List<Models.PesquisaBarraDeProdutos>>(content);
+            _produtos = new ObservableCollection<Models.PesquisaBarraDeProdutos>(produtos);
 
             return _produtos;
 
@@ -35,23 +35,23 @@ namespace lorsaRa.Controls
 
             var content = await _client.GetStringAsync(url);
             var produtos = JsonConvert.DeserializeObject<List<DP>>(content);
-            var produtos2 = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.PesquisaBarraDeProdutos>>(content);
+            var produtos2 = JsonConvert.DeserializeObject<List<Models.PesquisaBarraDeProdutos>>(content);
             _produtosDp = new ObservableCollection<DP>(produtos);
-            _produtos = new ObservableCollection<global::lorsaRa.Models.PesquisaBarraDeProdutos>(produtos2);
+            _produtos = new ObservableCollection<Models.PesquisaBarraDeProdutos>(produtos2);
 
             return _produtosDp;
 
         }
 
-        public async Task<ObservableCollection<global::lorsaRa.Models.PesquisaMarca>> GetPesquisaBarraDeProdutosMarcas(object descricao, object cliente)
+        public async Task<ObservableCollection<Models.PesquisaMarca>> GetPesquisaBarraDeProdutosMarcas(object descricao, object cliente)
         {
             var url = Conf.Url("https://api.loja.example/api/PesquisaProdutos/?descricao=" + Codificar(descricao) + "&cliente=" + Codificar(cliente));
 
             var content = await _client.GetStringAsync(url);
-            var produtos = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.PesquisaMarca>>(content);
-            var produtos2 = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.PesquisaBarraDeProdutos>>(content);
-            _produtosMarcas = new ObservableCollection<global::lorsaRa.Models.PesquisaMarca>(produtos);
-            _produtos = new ObservableCollection<global::lorsaRa.Models.PesquisaBarraDeProdutos>(produtos2);
+            var produtos = JsonConvert.DeserializeObject<List<Models.PesquisaMarca>>(content);
+            var produtos2 = JsonConvert.DeserializeObject<List<Models.PesquisaBarraDeProdutos>>(content);
+            _produtosMarcas = new ObservableCollection<Models.PesquisaMarca>(produtos);
+            _produtos = new ObservableCollection<Models.PesquisaBarraDeProdutos>(produtos2);
 
             return _produtosMarcas;
 

@@ -13,12 +13,12 @@ namespace lorsaRa.Controls
     {
         private const string Url = "https://api.loja.example/api/PesquisaFiltros";
         readonly HttpClient _client = new HttpClient();
-        public ObservableCollection<global::lorsaRa.Models.PesquisaBarraDeProdutos> _produtos;
+        public ObservableCollection<Models.PesquisaBarraDeProdutos> _produtos;
 
         // Pesquisa com os filtros gravados pela tela de Filtros.
-        public async Task<ObservableCollection<global::lorsaRa.Models.PesquisaBarraDeProdutos>> Filtrar()
+        public async Task<ObservableCollection<Models.PesquisaBarraDeProdutos>> Filtrar()
         {
-            var filtro = new global::lorsaRa.Models.PesquisaDeFiltros
+            var filtro = new Models.PesquisaDeFiltros
             {
                 Descricao = Preferences.Get("filtroDescricao", string.Empty),
                 Cor = Preferences.Get("filtroCor", string.Empty),
@@ -31,8 +31,8 @@ namespace lorsaRa.Controls
             var resposta = await _client.PostAsync(Conf.Url(Url), content);
             resposta.EnsureSuccessStatusCode();
 
-            var produtos = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.PesquisaBarraDeProdutos>>(await resposta.Content.ReadAsStringAsync());
-            _produtos = new ObservableCollection<global::lorsaRa.Models.PesquisaBarraDeProdutos>(produtos);
+            var produtos = JsonConvert.DeserializeObject<List<Models.PesquisaBarraDeProdutos>>(await resposta.Content.ReadAsStringAsync());
+            _produtos = new ObservableCollection<Models.PesquisaBarraDeProdutos>(produtos);
 
             return _produtos;
         }

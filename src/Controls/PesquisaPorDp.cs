@@ -12,7 +12,7 @@ namespace lorsaRa.Controls
     {
         readonly HttpClient _client = new HttpClient();
         public ObservableCollection<DP> _produtos;
-        public ObservableCollection<global::lorsaRa.Models.PesquisaBarraDeProdutos> _NewProdutos;
+        public ObservableCollection<Models.PesquisaBarraDeProdutos> _NewProdutos;
 
         public async Task<ObservableCollection<DP>> GetPesquisaPorDP(object codigo)
         {
@@ -20,9 +20,9 @@ namespace lorsaRa.Controls
 
             var content = await _client.GetStringAsync(url);
             var produtos = JsonConvert.DeserializeObject<List<DP>>(content);
-            var produtos2 = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.PesquisaBarraDeProdutos>>(content);
+            var produtos2 = JsonConvert.DeserializeObject<List<Models.PesquisaBarraDeProdutos>>(content);
             _produtos = new ObservableCollection<DP>(produtos);
-            _NewProdutos = new ObservableCollection<global::lorsaRa.Models.PesquisaBarraDeProdutos>(produtos2);
+            _NewProdutos = new ObservableCollection<Models.PesquisaBarraDeProdutos>(produtos2);
 
             return _produtos;
 

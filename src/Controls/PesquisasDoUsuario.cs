@@ -12,15 +12,15 @@ namespace lorsaRa.Controls
     public class PesquisasDoUsuario
     {
         readonly HttpClient _client = new HttpClient();
-        public ObservableCollection<global::lorsaRa.Models.PesquisasDoUsuario> _produtos;
+        public ObservableCollection<Models.PesquisasDoUsuario> _produtos;
 
-        public async Task<ObservableCollection<global::lorsaRa.Models.PesquisasDoUsuario>> GetUsuarioPesquisadosProdutosPortugues(string codigoProduto, string codUsuario)
+        public async Task<ObservableCollection<Models.PesquisasDoUsuario>> GetUsuarioPesquisadosProdutosPortugues(string codigoProduto, string codUsuario)
         {
             var url = Conf.Url("https://api.loja.example/api/PesquisaUltPordUsuario/?codigo=" + codigoProduto + "&usuario=" + codUsuario);
 
             var content = await _client.GetStringAsync(url);
-            var produtos = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.PesquisasDoUsuario>>(content);
-            _produtos = new ObservableCollection<global::lorsaRa.Models.PesquisasDoUsuario>(produtos);
+            var produtos = JsonConvert.DeserializeObject<List<Models.PesquisasDoUsuario>>(content);
+            _produtos = new ObservableCollection<Models.PesquisasDoUsuario>(produtos);
 
             return _produtos;
 

@@ -12,15 +12,15 @@ namespace lorsaRa.Controls
     public class ProdutosCarroselHome
     {
         readonly HttpClient _client = new HttpClient();
-        public ObservableCollection<global::lorsaRa.Models.ProdutosCarroselHome> _produtos;
+        public ObservableCollection<Models.ProdutosCarroselHome> _produtos;
 
-        public async Task<ObservableCollection<global::lorsaRa.Models.ProdutosCarroselHome>> GetProdutosPortugues(object codigo)
+        public async Task<ObservableCollection<Models.ProdutosCarroselHome>> GetProdutosPortugues(object codigo)
         {
             var url = Conf.Url("https://api.loja.example/api/ProdutosPrincipal/?codigo=" + codigo);
 
             var content = await _client.GetStringAsync(url);
-            var produtos = JsonConvert.DeserializeObject<List<global::lorsaRa.Models.ProdutosCarroselHome>>(content);
-            _produtos = new ObservableCollection<global::lorsaRa.Models.ProdutosCarroselHome>(produtos);
+            var produtos = JsonConvert.DeserializeObject<List<Models.ProdutosCarroselHome>>(content);
+            _produtos = new ObservableCollection<Models.ProdutosCarroselHome>(produtos);
 
             return _produtos;
 

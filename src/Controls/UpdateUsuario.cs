@@ -22,7 +22,7 @@ namespace lorsaRa.Controls
         {
             var codigo = Preferences.Get("usuario", string.Empty);
 
-            salvarUsuario = new global::lorsaRa.Models.UpdateUsuario()
+            salvarUsuario = new Models.UpdateUsuario()
             {
                 
                 Codigo = codigo,
