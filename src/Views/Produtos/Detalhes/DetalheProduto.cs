@@ -456,18 +456,14 @@ namespace lorsaRa.Views.Produtos.Detalhes
                     txtTexto.FontSize = 12;
 
                     //Questões da barra dos produtos...
-                    RowDefinition row5 = new RowDefinition(); row5.Height = 140;
                     // Row 4 of grPrincipal holds the bottom bar with the WhatsApp button; its
                     // height shrinks as the screen gets wider, from 140 down to 50.
-                    grPrincipal.RowDefinitions[4] = row5;
-                    // The new grid only replaces the field reference; it is not added to the page,
-                    // so the HeightRequest set on it does not reach the displayed layout.
-                    Grid _Grid1 = new Grid(); _Grid1.HeightRequest = 160;
-                    Grid _Grid2 = _Grid1;
-
+                    grPrincipal.RowDefinitions[4] = new RowDefinition { Height = 140 };
                     btWhatsApp.HeightRequest = 140;
 
-                    gridWhatsaap = _Grid2;
+                    // The new grid only replaces the field reference; it is not added to the page,
+                    // so the HeightRequest set on it does not reach the displayed layout.
+                    gridWhatsaap = new Grid { HeightRequest = 160 };
 
 
                 }
@@ -488,14 +484,10 @@ namespace lorsaRa.Views.Produtos.Detalhes
                         txtTexto.FontSize = 13;
 
                         //Questões da barra dos produtos...
-                        RowDefinition row5 = new RowDefinition(); row5.Height = 140;
-                        grPrincipal.RowDefinitions[4] = row5;
-                        Grid _Grid1 = new Grid(); _Grid1.HeightRequest = 140;
-                        Grid _Grid2 = _Grid1;
-
+                        grPrincipal.RowDefinitions[4] = new RowDefinition { Height = 140 };
                         btWhatsApp.HeightRequest = 140;
 
-                        gridWhatsaap = _Grid2;
+                        gridWhatsaap = new Grid { HeightRequest = 140 };
                     }
                     else
                     { 
@@ -515,14 +507,10 @@ namespace lorsaRa.Views.Produtos.Detalhes
                             txtTexto.FontSize = 14;
 
                             //Questões da barra dos produtos...
-                            RowDefinition row5 = new RowDefinition(); row5.Height = 110;
-                            grPrincipal.RowDefinitions[4] = row5;
-                            Grid _Grid1 = new Grid(); _Grid1.HeightRequest = 110;
-                            Grid _Grid2 = _Grid1;
-
+                            grPrincipal.RowDefinitions[4] = new RowDefinition { Height = 110 };
                             btWhatsApp.HeightRequest = 110;
 
-                            gridWhatsaap = _Grid2;
+                            gridWhatsaap = new Grid { HeightRequest = 110 };
 
 
                         }
@@ -543,14 +531,10 @@ namespace lorsaRa.Views.Produtos.Detalhes
                                 txtTexto.FontSize = 15;
 
                                 //Questões da barra dos produtos...
-                                RowDefinition row5 = new RowDefinition(); row5.Height = 75;
-                                grPrincipal.RowDefinitions[4] = row5;
-                                Grid _Grid1 = new Grid(); _Grid1.HeightRequest = 75;
-                                Grid _Grid2 = _Grid1;
-
+                                grPrincipal.RowDefinitions[4] = new RowDefinition { Height = 75 };
                                 btWhatsApp.HeightRequest = 75;
 
-                                gridWhatsaap = _Grid2;
+                                gridWhatsaap = new Grid { HeightRequest = 75 };
 
                             }
                             else
@@ -573,14 +557,10 @@ namespace lorsaRa.Views.Produtos.Detalhes
                                     txtTexto.FontSize = 16;
 
                                     //Questões da barra dos produtos...
-                                    RowDefinition row5 = new RowDefinition(); row5.Height = 50;
-                                    grPrincipal.RowDefinitions[4] = row5;
-                                    Grid _Grid1 = new Grid(); _Grid1.HeightRequest = 50;
-                                    Grid _Grid2 = _Grid1;
-
+                                    grPrincipal.RowDefinitions[4] = new RowDefinition { Height = 50 };
                                     btWhatsApp.HeightRequest = 50;
 
-                                    gridWhatsaap = _Grid2;
+                                    gridWhatsaap = new Grid { HeightRequest = 50 };
                                 }
                             }
                         }
