@@ -40,7 +40,7 @@ namespace lorsaRa.Views.PaginaAdicional1
             {
                 try
                 {
-                    Title = $"Destaques";
+                    Title = "Destaques";
                     ((NavigationPage)Application.Current.MainPage).BarBackgroundColor = Color.FromHex("#8B0000");
                     ((NavigationPage)Application.Current.MainPage).BarTextColor = Color.White;
                     ((NavigationPage)Application.Current.MainPage).BackgroundColor = Color.FromHex("#2c2c2c");

@@ -41,7 +41,7 @@ namespace lorsaRa.Views.PaginaAdicional2
                 {
                     // The casts assume the app root is a NavigationPage; any other root throws and
                     // is shown as an alert.
-                    this.Title = string.Format("Destaques");
+                    this.Title = "Destaques";
                     ((NavigationPage)Application.Current.MainPage).BarBackgroundColor = Color.FromHex("#8B0000");
                     ((NavigationPage)Application.Current.MainPage).BarTextColor = Color.White;
                     ((NavigationPage)Application.Current.MainPage).BackgroundColor = Color.FromHex("#2c2c2c");

@@ -38,7 +38,7 @@ namespace lorsaRa.Views.PaginaAdicional3
                 {
                     // The casts below assume MainPage is a NavigationPage; any other root page
                     // throws InvalidCastException, which the catch shows as an alert.
-                    Title = string.Format("Destaques", "");
+                    Title = "Destaques";
                     ((NavigationPage)Application.Current.MainPage).BarBackgroundColor = Color.FromHex("#8B0000");
                     ((NavigationPage)Application.Current.MainPage).BarTextColor = Color.White;
                     ((NavigationPage)Application.Current.MainPage).BackgroundColor = Color.FromHex("#2c2c2c");

@@ -30,7 +30,7 @@ namespace lorsaRa.Views.Produtos.FiltrosDP
             }
             try
             {
-                Title = String.Format("Departamentos");
+                Title = "Departamentos";
                 ((NavigationPage)App.Current.MainPage).BarBackgroundColor = Color.FromHex("#8B0000");
                 ((NavigationPage)App.Current.MainPage).BarTextColor = Color.White;
                 ((NavigationPage)App.Current.MainPage).BackgroundColor = Color.FromHex("#2c2c2c");

@@ -36,7 +36,7 @@ namespace lorsaRa.Views.Produtos.Prod
             {
                 try
                 {
-                    Title = string.Format("Destaques");
+                    Title = "Destaques";
                     // Estilo da Barra de navegação (opcional)
                     ((NavigationPage)Application.Current.MainPage).BarBackgroundColor = Color.FromHex("#8B0000");
                     ((NavigationPage)Application.Current.MainPage).BarTextColor = Color.White;
