@@ -67,8 +67,7 @@ namespace lorsaRa.Controls
         {
             var url = Conf.Url("https://api.loja.example/api/VerificarCodigo/?Email=" + Codificar(email.ToLower().Trim())+"&codigo="+Codificar(codigo));
             var content = await _client.GetStringAsync(url);
-            var resultado = content.ToString();
-            return resultado;
+            return content;
 
 
         }

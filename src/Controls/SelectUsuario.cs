@@ -17,12 +17,11 @@ namespace lorsaRa.Controls
 
         public async Task<ObservableCollection<SelectUser>> GetDados(string codigo)
         {
-            string Token = "";
-            Token = (Preferences.Get("Token", string.Empty));
+            string token = Preferences.Get("Token", string.Empty);
 
             using (var client = new HttpClient())
             {
-                client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Token);
+                client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
 
                 var url = Conf.Url("https://api.loja.example/api/selectusuario/?codigo=" + codigo);
 

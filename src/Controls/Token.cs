@@ -16,8 +16,7 @@ namespace lorsaRa.Controls
         {
             if (await VerificarEmail(email) == 0)
             {
-                string test = await PegarEmail(email);
-                email = test;
+                email = await PegarEmail(email);
             }
 
             string URLToke = Conf.Url("https://api.loja.example/api/token");
@@ -55,7 +54,7 @@ namespace lorsaRa.Controls
 
                     Preferences.Set("Token", tokenAreg);
                     Preferences.Set("ValidadeToken", dt);
-                    returnAccessToken = Convert.ToString(tokenAreg);
+                    returnAccessToken = tokenAreg;
                 }
             });
 

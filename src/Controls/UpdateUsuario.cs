@@ -37,10 +37,10 @@ namespace lorsaRa.Controls
             using (var httpClient = new HttpClient())
             {
 
-                var Token = Preferences.Get("Token", string.Empty);
+                var token = Preferences.Get("Token", string.Empty);
 
                 _client.DefaultRequestHeaders.Authorization =
-                    new AuthenticationHeaderValue("Bearer", Token);
+                    new AuthenticationHeaderValue("Bearer", token);
 
                 var json = JsonConvert.SerializeObject(salvarUsuario);
                 var content = new ByteArrayContent(Encoding.UTF8.GetBytes(json));

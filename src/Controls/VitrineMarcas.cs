@@ -20,11 +20,11 @@ namespace lorsaRa.Controls
             var myContent = await _client.GetStringAsync(Conf.Url(Url));
             // A response body of "null" yields a null list, and the ObservableCollection
             // constructor then throws ArgumentNullException.
-            var Marcas = JsonConvert.DeserializeObject<List<Marcas>>(myContent);
+            var marcas = JsonConvert.DeserializeObject<List<Marcas>>(myContent);
 
             // Each call replaces the collection, so views bound to an earlier instance do not see
             // the new data.
-            _produtos = new ObservableCollection<Marcas>(Marcas);
+            _produtos = new ObservableCollection<Marcas>(marcas);
 
             return _produtos;
         }
