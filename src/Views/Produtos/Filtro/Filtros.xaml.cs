@@ -89,33 +89,25 @@ namespace lorsaRa.Views.Produtos.Filtro
                     dtFornecedor.Rows[count][0] = item.Fornecedor.ToString();
                     dtFornecedor.Rows[count][1] = "false";
                 }
-                int AAA = dtCor.Rows.Count;
-
-                for (int a = 0; a < AAA; a++)
+                for (int a = 0; a < dtCor.Rows.Count; a++)
                 {
                     // Rows become list items in table order.
                     c.Add(new ClassesFiltro.ListaCor { Descricao = dtCor.Rows[a][0].ToString(), Checado = Convert.ToBoolean(dtCor.Rows[a][1].ToString()) });
                 }
 
-                int L = dtTamanho.Rows.Count;
-
-                for (int a = 0; a < L; a++)
+                for (int a = 0; a < dtTamanho.Rows.Count; a++)
                 {
                     t.Add(new ClassesFiltro.ListaTamanho { Descricao = dtTamanho.Rows[a][0].ToString(), Checado = Convert.ToBoolean(dtTamanho.Rows[a][1].ToString()) });
                 }
 
 
-                int BBB = dtLinha.Rows.Count;
-
-                for (int a = 0; a < BBB; a++)
+                for (int a = 0; a < dtLinha.Rows.Count; a++)
                 {
                     l.Add(new ClassesFiltro.ListaLinha { Descricao = dtLinha.Rows[a][0].ToString(), Checado = Convert.ToBoolean(dtLinha.Rows[a][1].ToString()) });
                 }
 
 
-                int CCC = dtFornecedor.Rows.Count;
-
-                for (int a = 0; a < CCC; a++)
+                for (int a = 0; a < dtFornecedor.Rows.Count; a++)
                 {
                     f.Add(new ClassesFiltro.ListaFornecedor { Descricao = dtFornecedor.Rows[a][0].ToString(), Checado = Convert.ToBoolean(dtFornecedor.Rows[a][1].ToString()) });
                 }
@@ -227,9 +219,7 @@ namespace lorsaRa.Views.Produtos.Filtro
                 count++;
             }
 
-            int BBB = dt.Rows.Count;
-
-            for (int a = 0; a < BBB; a++)
+            for (int a = 0; a < dt.Rows.Count; a++)
             {
                 // Checado.ToString() produces "True" or "False", so ticked rows match here.
                 if (dt.Rows[a][1].ToString() == "true" || dt.Rows[a][1].ToString() == "True")
@@ -272,9 +262,7 @@ namespace lorsaRa.Views.Produtos.Filtro
                 count++;
             }
 
-            int BBB = dt.Rows.Count;
-
-            for (int a = 0; a < BBB; a++)
+            for (int a = 0; a < dt.Rows.Count; a++)
             {
                 if (dt.Rows[a][1].ToString() == "true" || dt.Rows[a][1].ToString() == "True")
                 {
@@ -313,8 +301,7 @@ namespace lorsaRa.Views.Produtos.Filtro
                 count++;
             }
 
-            int AAA = dt.Rows.Count;
-            for (int a = 0;  a < AAA; a++)
+            for (int a = 0; a < dt.Rows.Count; a++)
             {
                 if (dt.Rows[a][1].ToString() == "true" || dt.Rows[a][1].ToString() == "True")
                 {
@@ -353,8 +340,7 @@ namespace lorsaRa.Views.Produtos.Filtro
                 count++;
             }
 
-            int AAA = dt.Rows.Count;
-            for (int a = 0; a < AAA; a++)
+            for (int a = 0; a < dt.Rows.Count; a++)
             {
                 if (dt.Rows[a][1].ToString() == "true" || dt.Rows[a][1].ToString() == "True")
                 {
