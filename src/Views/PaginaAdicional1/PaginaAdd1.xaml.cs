@@ -81,16 +81,16 @@ namespace lorsaRa.Views.PaginaAdicional1
             listaProduto.ItemsSource = _produtos;
 
             OnAppearing();
-            var qtdprodutos = _produtos.Count;
+            var quantidade = _produtos.Count;
             // Zero or one product reads as singular, e.g. 0 gives "0 item", 1 gives "1 item", 3
             // gives "3 itens".
-            if (qtdprodutos > 1)
+            if (quantidade > 1)
             {
-                txtQuantidadeItens.Text = qtdprodutos.ToString() + " itens";
+                txtQuantidadeItens.Text = quantidade.ToString() + " itens";
             }
             else
             {
-                txtQuantidadeItens.Text = qtdprodutos.ToString() + " item";
+                txtQuantidadeItens.Text = quantidade.ToString() + " item";
             }
             // The loading logo and spinner are hidden only after a successful load; a failed
             // request leaves them visible.
@@ -136,14 +136,14 @@ namespace lorsaRa.Views.PaginaAdicional1
                 listaProduto.ItemsSource = pesquisa._produtos;
                 OnAppearing();
 
-                var qtdprodutos = pesquisa._produtos.Count;
-                if (qtdprodutos > 1)
+                var quantidade = pesquisa._produtos.Count;
+                if (quantidade > 1)
                 {
-                    txtQuantidadeItens.Text = qtdprodutos.ToString() + " itens";
+                    txtQuantidadeItens.Text = quantidade.ToString() + " itens";
                 }
                 else
                 {
-                    txtQuantidadeItens.Text = qtdprodutos.ToString() + " item";
+                    txtQuantidadeItens.Text = quantidade.ToString() + " item";
                 }
 
             }

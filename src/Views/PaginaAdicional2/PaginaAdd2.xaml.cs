@@ -89,16 +89,16 @@ namespace lorsaRa.Views.PaginaAdicional2
             base.OnAppearing();
 
             //Quantidade de itens
-            int quantidadeRegistros = _produtos.Count;
+            int quantidade = _produtos.Count;
 
             // Only counts above 1 get the plural, so 0 shows "0 item".
-            if (quantidadeRegistros > 1)
+            if (quantidade > 1)
             {
-                txtQuantidadeItens.Text = quantidadeRegistros.ToString() + " itens";
+                txtQuantidadeItens.Text = quantidade.ToString() + " itens";
             }
             else
             {
-                txtQuantidadeItens.Text = quantidadeRegistros.ToString() + " item";
+                txtQuantidadeItens.Text = quantidade.ToString() + " item";
             }
 
             //ocultando a imagem carregando
@@ -148,15 +148,15 @@ namespace lorsaRa.Views.PaginaAdicional2
                 base.OnAppearing();
 
                 //Quantidade de itens
-                int quantidadeRegistros = pesquisa._produtos.Count;
+                int quantidade = pesquisa._produtos.Count;
 
-                if (quantidadeRegistros > 1)
+                if (quantidade > 1)
                 {
-                    txtQuantidadeItens.Text = quantidadeRegistros.ToString() + " itens";
+                    txtQuantidadeItens.Text = quantidade.ToString() + " itens";
                 }
                 else
                 {
-                    txtQuantidadeItens.Text = quantidadeRegistros.ToString() + " item";
+                    txtQuantidadeItens.Text = quantidade.ToString() + " item";
                 }
             }
 

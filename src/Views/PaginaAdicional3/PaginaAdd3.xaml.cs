@@ -77,16 +77,16 @@ namespace lorsaRa.Views.PaginaAdicional3
 
             // This calls OnAppearing directly as an ordinary method after the list is bound.
             OnAppearing();
-            var Quantidadedetens = _produtos.Count;
+            var quantidade = _produtos.Count;
             // Only a count above one takes the plural, so 0 and 1 both read "item" while 2 reads
             // "2 itens".
-            if (Quantidadedetens > 1)
+            if (quantidade > 1)
             {
-                txtQuantidadeItens.Text = Quantidadedetens.ToString() + " itens";
+                txtQuantidadeItens.Text = quantidade.ToString() + " itens";
             }
             else
             {
-                txtQuantidadeItens.Text = Quantidadedetens.ToString() + " item";
+                txtQuantidadeItens.Text = quantidade.ToString() + " item";
             }
             // The loading logo and spinner are hidden only after a successful load, so a failed
             // request leaves them on screen.
@@ -124,14 +124,14 @@ namespace lorsaRa.Views.PaginaAdicional3
                 // Listas still hold the featured items.
                 listaProduto.ItemsSource = (pesquisa._produtos);
                 OnAppearing();
-                var Quantidadedetens = pesquisa._produtos.Count;
-                if (Quantidadedetens > 1)
+                var quantidade = pesquisa._produtos.Count;
+                if (quantidade > 1)
                 {
-                    txtQuantidadeItens.Text = Quantidadedetens.ToString() + " itens";
+                    txtQuantidadeItens.Text = quantidade.ToString() + " itens";
                 }
                 else
                 {
-                    txtQuantidadeItens.Text = Quantidadedetens.ToString() + " item";
+                    txtQuantidadeItens.Text = quantidade.ToString() + " item";
                 }
             }
         }

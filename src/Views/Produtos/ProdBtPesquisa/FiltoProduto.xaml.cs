@@ -77,15 +77,15 @@ namespace lorsaRa.Views.Produtos.ProdBtPesquisa
                 await pesquisa.Filtrar();
                 listaProduto.ItemsSource = pesquisa._produtos;
                 ListaPesquisaFiltros = pesquisa._produtos;
-                int quanTds = pesquisa._produtos.Count;
+                int quantidade = pesquisa._produtos.Count;
                 // A count of 0 or 1 uses the singular: 0 gives "0 item", 2 gives "2 itens".
-                if (quanTds > 1)
+                if (quantidade > 1)
                 {
-                    txtQuantidadeItens.Text = quanTds.ToString() + " itens";
+                    txtQuantidadeItens.Text = quantidade.ToString() + " itens";
                 }
                 else
                 {
-                    txtQuantidadeItens.Text = quanTds.ToString() + " item";
+                    txtQuantidadeItens.Text = quantidade.ToString() + " item";
                 }
 
          
@@ -101,8 +101,8 @@ namespace lorsaRa.Views.Produtos.ProdBtPesquisa
 
         async void listaProduto_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            var tappeedItem = e.Item as lorsaRa.Models.PesquisaBarraDeProdutos;
-            await Navigation.PushModalAsync(new lorsaRa.Views.Produtos.Detalhes.DetalheProduto(tappeedItem.Codigo.ToString().Trim()));
+            var item = e.Item as lorsaRa.Models.PesquisaBarraDeProdutos;
+            await Navigation.PushModalAsync(new lorsaRa.Views.Produtos.Detalhes.DetalheProduto(item.Codigo.ToString().Trim()));
         }
 
         void listaProduto_ItemSelected(object sender, SelectedItemChangedEventArgs e)
@@ -127,14 +127,14 @@ namespace lorsaRa.Views.Produtos.ProdBtPesquisa
                 listaProduto.ItemsSource = null;
                 listaProduto.ItemsSource = pesquisa._produtos;
                 ListaPesquisaFiltros = pesquisa._produtos;
-                int quanTds = pesquisa._produtos.Count;
-                if (quanTds > 1)
+                int quantidade = pesquisa._produtos.Count;
+                if (quantidade > 1)
                 {
-                    txtQuantidadeItens.Text = quanTds.ToString() + " itens";
+                    txtQuantidadeItens.Text = quantidade.ToString() + " itens";
                 }
                 else
                 {
-                    txtQuantidadeItens.Text = quanTds.ToString() + " item";
+                    txtQuantidadeItens.Text = quantidade.ToString() + " item";
                 }
 
                 base.OnAppearing();
