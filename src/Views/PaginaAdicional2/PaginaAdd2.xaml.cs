@@ -82,8 +82,8 @@ namespace lorsaRa.Views.PaginaAdicional2
             var content = await _client.GetStringAsync(Conf.Url(Url));
             // A JSON null body deserializes to null, and the ObservableCollection constructor then
             // throws.
-            var _ListaProdutosVitrines = JsonConvert.DeserializeObject<List<ListaProdutosVitrines>>(content);
-            _produtos = new ObservableCollection<ListaProdutosVitrines>(_ListaProdutosVitrines);
+            var produtos = JsonConvert.DeserializeObject<List<ListaProdutosVitrines>>(content);
+            _produtos = new ObservableCollection<ListaProdutosVitrines>(produtos);
             //Aqui está colocando os dados da requisição dentro da lista de produtos
             listaProduto.ItemsSource = _produtos;
             base.OnAppearing();

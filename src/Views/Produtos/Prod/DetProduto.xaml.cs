@@ -87,8 +87,8 @@ namespace lorsaRa.Views.Produtos.Prod
         async Task<ObservableCollection<ListaProdutosVitrines>> GetProdutosVitrine()
         {
             var content = await _client.GetStringAsync(Conf.Url(Url));
-            List<ListaProdutosVitrines> rn = JsonConvert.DeserializeObject<List<ListaProdutosVitrines>>(content);
-            this._produtos = new ObservableCollection<ListaProdutosVitrines>(rn);
+            List<ListaProdutosVitrines> produtos = JsonConvert.DeserializeObject<List<ListaProdutosVitrines>>(content);
+            this._produtos = new ObservableCollection<ListaProdutosVitrines>(produtos);
             listaProduto.ItemsSource = _produtos;
             this.OnAppearing();
 
