@@ -12,13 +12,13 @@ namespace lorsaRa.Views
 
         private void btVerificar_Clicked(object sender, EventArgs e)
         {
-            var x = VerificarInternet.Conexao();
-            var usu = Preferences.Get("usuario", string.Empty);
+            var conexao = VerificarInternet.Conexao();
+            var usuario = Preferences.Get("usuario", string.Empty);
             // Any other result leaves this page shown for another retry.
-            if (x == 1)
+            if (conexao == 1)
             {
                 // A failed parse leaves 0, so an empty or non-numeric stored id opens MainPage.
-                int.TryParse(usu, out var idUsuario);
+                int.TryParse(usuario, out var idUsuario);
                 if (idUsuario < 1)
                 {
                     Application.Current.MainPage = new NavigationPage(new MainPage());

@@ -141,10 +141,10 @@ namespace lorsaRa.Views.Produtos.Marcas
             if (!string.IsNullOrEmpty(btPesquisa.Text?.Trim()))
             {
                 Detalhes = btPesquisa.Text.Trim();
-                string usuaraio = Preferences.Get("usuario", string.Empty);
+                string usuario = Preferences.Get("usuario", string.Empty);
                 // This throws FormatException if no "usuario" is stored. The exception escapes
                 // this async void handler.
-                int id_usuario = int.Parse(usuaraio);
+                int id_usuario = int.Parse(usuario);
 
                 lorsaRa.Controls.PesquisaBarraDeProdutos pesquisa = new lorsaRa.Controls.PesquisaBarraDeProdutos();
                 await pesquisa.GetPesquisaBarraDeProdutosMarcas(btPesquisa.Text, id_usuario);
