@@ -19,6 +19,12 @@ namespace lorsaRa.Configuracoes
             return Servidor.TrimEnd('/') + endereco.Substring(caminho);
         }
 
+        // Valor pronto para a consulta do endereço; nulo vai vazio.
+        public static string Codificar(object valor)
+        {
+            return Uri.EscapeDataString(Convert.ToString(valor) ?? string.Empty);
+        }
+
         public static bool ValidaEnderecoEmail(string enderecoEmail)
         {
             try

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
@@ -14,7 +13,7 @@ namespace lorsaRa.Controls
         {
             using (var httpClient = new HttpClient { DefaultRequestHeaders = { Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token) } })
             {
-                var Url = Conf.Url("https://store-api.example/api/loginusuario/?email=" + Uri.EscapeDataString(Convert.ToString(email)) + "&senha=" + Uri.EscapeDataString(Convert.ToString(senha)));
+                var Url = Conf.Url("https://store-api.example/api/loginusuario/?email=" + Conf.Codificar(email) + "&senha=" + Conf.Codificar(senha));
 
                 var resultadoDaBusca = await httpClient.GetStringAsync(Url);
 
@@ -28,7 +27,7 @@ namespace lorsaRa.Controls
         {
             using (var httpClient = new HttpClient())
             {
-                var Url = Conf.Url("https://store-api.example/api/anteslogin/?email=" + Uri.EscapeDataString(Convert.ToString(email)) + "&senha=" + Uri.EscapeDataString(Convert.ToString(senha)));
+                var Url = Conf.Url("https://store-api.example/api/anteslogin/?email=" + Conf.Codificar(email) + "&senha=" + Conf.Codificar(senha));
 
                 var resultadoDaBusca = await httpClient.GetStringAsync(Url);
 

@@ -19,7 +19,7 @@ namespace lorsaRa.Controls
 
         public async Task<ObservableCollection<Models.PesquisaBarraDeProdutos>> GetPesquisaBarraDeProdutos(object descricao, object cliente)
         {
-            var url = Conf.Url("https://api.loja.example/api/PesquisaProdutos/?descricao=" + Codificar(descricao) + "&cliente=" + Codificar(cliente));
+            var url = Conf.Url("https://api.loja.example/api/PesquisaProdutos/?descricao=" + Conf.Codificar(descricao) + "&cliente=" + Conf.Codificar(cliente));
 
             var content = await _client.GetStringAsync(url);
             var produtos = JsonConvert.DeserializeObject<List<Models.PesquisaBarraDeProdutos>>(content);
@@ -31,7 +31,7 @@ namespace lorsaRa.Controls
 
         public async Task<ObservableCollection<DP>> GetPesquisaBarraDeProdutosDp(object descricao, object cliente)
         {
-            var url = Conf.Url("https://api.loja.example/api/PesquisaProdutos/?descricao=" + Codificar(descricao) + "&cliente=" + Codificar(cliente));
+            var url = Conf.Url("https://api.loja.example/api/PesquisaProdutos/?descricao=" + Conf.Codificar(descricao) + "&cliente=" + Conf.Codificar(cliente));
 
             var content = await _client.GetStringAsync(url);
             var produtos = JsonConvert.DeserializeObject<List<DP>>(content);
@@ -45,7 +45,7 @@ namespace lorsaRa.Controls
 
         public async Task<ObservableCollection<Models.PesquisaMarca>> GetPesquisaBarraDeProdutosMarcas(object descricao, object cliente)
         {
-            var url = Conf.Url("https://api.loja.example/api/PesquisaProdutos/?descricao=" + Codificar(descricao) + "&cliente=" + Codificar(cliente));
+            var url = Conf.Url("https://api.loja.example/api/PesquisaProdutos/?descricao=" + Conf.Codificar(descricao) + "&cliente=" + Conf.Codificar(cliente));
 
             var content = await _client.GetStringAsync(url);
             var produtos = JsonConvert.DeserializeObject<List<Models.PesquisaMarca>>(content);
@@ -55,11 +55,6 @@ namespace lorsaRa.Controls
 
             return _produtosMarcas;
 
-        }
-
-        private static string Codificar(object valor)
-        {
-            return Uri.EscapeDataString(Convert.ToString(valor) ?? string.Empty);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace lorsaRa.Controls
         {
 
 
-            var url = Conf.Url("https://api.loja.example/api/PesquisaUsuarioCadastrado/?usuario=" + Codificar(usuario) + "&email=" + Codificar(email) + "&ddd=" + Codificar(ddd) + "&celular=" + Codificar(celular));
+            var url = Conf.Url("https://api.loja.example/api/PesquisaUsuarioCadastrado/?usuario=" + Conf.Codificar(usuario) + "&email=" + Conf.Codificar(email) + "&ddd=" + Conf.Codificar(ddd) + "&celular=" + Conf.Codificar(celular));
 
             var content = await _client.GetStringAsync(url);
             var resultado = JsonConvert.DeserializeObject<int>(content);
@@ -22,11 +22,6 @@ namespace lorsaRa.Controls
             return resultado;
 
 
-        }
-
-        private static string Codificar(string valor)
-        {
-            return Uri.EscapeDataString(valor ?? string.Empty);
         }
     }
 }

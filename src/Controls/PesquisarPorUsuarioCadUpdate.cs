@@ -14,7 +14,7 @@ namespace lorsaRa.Controls
         {
 
 
-            var url = Conf.Url("https://api.loja.example/api/PesquisaUsuarioCadastradoUpdate/?email=" + Codificar(email) + "&email2=" + Codificar(email2) + "&ddd=" + Codificar(ddd) + "&celular=" + Codificar(celular) + "&ddd2=" + Codificar(ddd2) + "&celular2=" + Codificar(celular2));
+            var url = Conf.Url("https://api.loja.example/api/PesquisaUsuarioCadastradoUpdate/?email=" + Conf.Codificar(email) + "&email2=" + Conf.Codificar(email2) + "&ddd=" + Conf.Codificar(ddd) + "&celular=" + Conf.Codificar(celular) + "&ddd2=" + Conf.Codificar(ddd2) + "&celular2=" + Conf.Codificar(celular2));
 
             var content = await _client.GetStringAsync(url);
             var resultado = JsonConvert.DeserializeObject<int>(content);
@@ -22,11 +22,6 @@ namespace lorsaRa.Controls
             return resultado;
 
 
-        }
-
-        private static string Codificar(string valor)
-        {
-            return Uri.EscapeDataString(valor ?? string.Empty);
         }
     }
 }

@@ -19,7 +19,7 @@ namespace lorsaRa.Controls
         {
             string respostaEmail = "0";
 
-            var url = Conf.Url("https://api.loja.example/api/VerificarSeEEmail/?email="+Codificar(email));
+            var url = Conf.Url("https://api.loja.example/api/VerificarSeEEmail/?email="+Conf.Codificar(email));
 
             var content = await _client.GetStringAsync(url);
 
@@ -44,7 +44,7 @@ namespace lorsaRa.Controls
             try
             {
 
-                var urlEmail = Conf.Url("https://api.loja.example/api/RecuperarEmail/?Email=" + Codificar(email));
+                var urlEmail = Conf.Url("https://api.loja.example/api/RecuperarEmail/?Email=" + Conf.Codificar(email));
 
                 using (var clientEmail = new HttpClient())
                 {
@@ -65,7 +65,7 @@ namespace lorsaRa.Controls
 
         public async Task<string> GetConfirmarCodigo(string email, string codigo)
         {
-            var url = Conf.Url("https://api.loja.example/api/VerificarCodigo/?Email=" + Codificar(email.ToLower().Trim())+"&codigo="+Codificar(codigo));
+            var url = Conf.Url("https://api.loja.example/api/VerificarCodigo/?Email=" + Conf.Codificar(email.ToLower().Trim())+"&codigo="+Conf.Codificar(codigo));
             var content = await _client.GetStringAsync(url);
             return content;
 
@@ -103,11 +103,6 @@ namespace lorsaRa.Controls
             { throw; }
 
 
-        }
-
-        private static string Codificar(string valor)
-        {
-            return Uri.EscapeDataString(valor ?? string.Empty);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace lorsaRa.Controls
         {
             using (var client = new HttpClient())
             {
-                var content = await client.GetStringAsync(Conf.Url("https://api.loja.example/api/loginusuario/?email=" + Codificar(email) + "&senha=" + Codificar(senha)));
+                var content = await client.GetStringAsync(Conf.Url("https://api.loja.example/api/loginusuario/?email=" + Conf.Codificar(email) + "&senha=" + Conf.Codificar(senha)));
                 var resultado = JsonConvert.DeserializeObject<int>(content);
 
                 Preferences.Set("usuario", resultado.ToString());
@@ -26,11 +26,6 @@ namespace lorsaRa.Controls
 
 
            
-        }
-
-        private static string Codificar(object valor)
-        {
-            return Uri.EscapeDataString(Convert.ToString(valor) ?? string.Empty);
         }
     }
 }

@@ -68,7 +68,7 @@ namespace lorsaRa.Controls
             using (var client = new HttpClient())
             {
 
-                var url = Conf.Url("https://api.loja.example/api/verificarseeemail/?email=" + Uri.EscapeDataString(email ?? string.Empty));
+                var url = Conf.Url("https://api.loja.example/api/verificarseeemail/?email=" + Conf.Codificar(email));
 
                 var content = await client.GetStringAsync(url);
                 var resultado = JsonConvert.DeserializeObject<int>(content);
@@ -84,7 +84,7 @@ namespace lorsaRa.Controls
             using (var client = new HttpClient())
             {
 
-                var url = Conf.Url("https://api.loja.example/api/retornoemail/?nick=" + Uri.EscapeDataString(login ?? string.Empty));
+                var url = Conf.Url("https://api.loja.example/api/retornoemail/?nick=" + Conf.Codificar(login));
 
                 var content = await client.GetStringAsync(url);
                 var resultado = JsonConvert.DeserializeObject<string>(content);
