@@ -9,11 +9,11 @@ namespace lorsaRa.Views.Produtos.Detalhes {
         /// </summary>
         private void InitializeComponent() {
             BackgroundColor = Color.White;
-            Resources.Add("AppBackgroundColor", new Color(0.9333333373069763, 0.9333333373069763, 0.9333333373069763, 1));
+            Resources.Add("AppBackgroundColor", Color.FromHex("#EEEEEE"));
             Resources.Add("Textos", Color.Black);
             Resources.Add("TextoTitulo", Color.Red);
-            Resources.Add("Vermelho", new Color(0.9529411792755127, 0.11372549086809158, 0.12156862765550613, 1));
-            Resources.Add("VermelhoClaro", new Color(0.800000011920929, 0.800000011920929, 0.800000011920929, 1));
+            Resources.Add("Vermelho", Color.FromHex("#F31D1F"));
+            Resources.Add("VermelhoClaro", Color.FromHex("#CCCCCC"));
             Resources.Add("Preto", Color.Black);
             Resources.Add("BarraSuperior", Color.DarkRed);
             Resources.Add("Branco", Color.White);
