@@ -29,11 +29,9 @@ namespace lorsaRa.Configuracoes
         {
             try
             {
-                string email = enderecoEmail;
-
                 Regex novoEmail = new Regex(@"\w+@[a-zA-Z_]+?\.[a-zA-Z]{2,3}");
 
-                if (novoEmail.IsMatch(email))
+                if (novoEmail.IsMatch(enderecoEmail))
                 {
                     return true;
                 }

@@ -19,7 +19,7 @@ namespace lorsaRa.Controls
                 email = await PegarEmail(email);
             }
 
-            string URLToke = Conf.Url("https://api.loja.example/api/token");
+            string url = Conf.Url("https://api.loja.example/api/token");
             var returnAccessToken = string.Empty;
 
             await Task.Run(() =>
@@ -31,7 +31,7 @@ namespace lorsaRa.Controls
                     new KeyValuePair<string, string>("grant_type", "password"),
                 };
 
-                var request = new HttpRequestMessage(HttpMethod.Post, URLToke);
+                var request = new HttpRequestMessage(HttpMethod.Post, url);
                 request.Content = new FormUrlEncodedContent(parameters);
 
                 var client = new HttpClient();
@@ -43,7 +43,7 @@ namespace lorsaRa.Controls
                 {
                     dynamic json = JObject.Parse(content.ReadAsStringAsync().Result);
 
-                    string tokenAreg = json.access_token;
+                    string tokenAcesso = json.access_token;
                     string expirationDate = json.expires_in;
 
                     TimeSpan t1 = new TimeSpan(0, 30, 0);
@@ -52,9 +52,9 @@ namespace lorsaRa.Controls
                     string dt = dt1.ToString();
 
 
-                    Preferences.Set("Token", tokenAreg);
+                    Preferences.Set("Token", tokenAcesso);
                     Preferences.Set("ValidadeToken", dt);
-                    returnAccessToken = tokenAreg;
+                    returnAccessToken = tokenAcesso;
                 }
             });
 
