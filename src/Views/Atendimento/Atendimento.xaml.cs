@@ -2,9 +2,9 @@ using lorsaRa.Controls;
 using lorsaRa.Models;
 using System;
 using System.Collections.ObjectModel;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Grid = Xamarin.Forms.Grid;
 
 namespace lorsaRa.Views.Atendimento
 {
@@ -19,7 +19,7 @@ namespace lorsaRa.Views.Atendimento
             // page and the rest of this constructor is skipped.
             if (VerificarInternet.Conexao() == 0)
             {
-                Xamarin.Forms.Application.Current.MainPage = new Xamarin.Forms.NavigationPage(new MainPageSemConexao());
+                Application.Current.MainPage = new NavigationPage(new MainPageSemConexao());
             }
             else
             {
@@ -28,9 +28,9 @@ namespace lorsaRa.Views.Atendimento
                 try
                 {
                     Title = "Atendimento";
-                    ((Xamarin.Forms.NavigationPage)Xamarin.Forms.Application.Current.MainPage).BarBackgroundColor = Xamarin.Forms.Color.FromHex("#8B0000");
-                    ((Xamarin.Forms.NavigationPage)Xamarin.Forms.Application.Current.MainPage).BarTextColor = Xamarin.Forms.Color.White;
-                    ((Xamarin.Forms.NavigationPage)Xamarin.Forms.Application.Current.MainPage).BackgroundColor = Xamarin.Forms.Color.FromHex("#2c2c2c");
+                    ((NavigationPage)Application.Current.MainPage).BarBackgroundColor = Color.FromHex("#8B0000");
+                    ((NavigationPage)Application.Current.MainPage).BarTextColor = Color.White;
+                    ((NavigationPage)Application.Current.MainPage).BackgroundColor = Color.FromHex("#2c2c2c");
                     // Not awaited: it returns at its first await, so the catch here never sees
                     // failures from the load or from reading the saved width.
                     inicio();
@@ -46,17 +46,17 @@ namespace lorsaRa.Views.Atendimento
         {
             try
             {
-                Controls.AtendimentoDaLoja locations = new Controls.AtendimentoDaLoja();
-                await locations.GetSobreLoja();
+                AtendimentoDaLoja atendimento = new AtendimentoDaLoja();
+                await atendimento.GetSobreLoja();
                 // Must follow the awaited load; the label is filled only after the service has
                 // answered.
-                _texto = locations._texto;
+                _texto = atendimento._texto;
                 txtTexto.FontSize = TamanhoFonte();
                 // Each item overwrites the label, so only the last text shows; an empty collection
                 // leaves the label blank.
-                foreach (var items in _texto)
+                foreach (var item in _texto)
                 {
-                    txtTexto.Text = items.Texto.ToString();
+                    txtTexto.Text = item.Texto.ToString();
                 }
             }
             catch (Exception ex)
@@ -70,33 +70,33 @@ namespace lorsaRa.Views.Atendimento
         /// </summary>
         public double TamanhoFonte()
         {
-            double TamanhoFonte = 17;
-            if (Xamarin.Forms.Device.RuntimePlatform == "Android" || Xamarin.Forms.Device.RuntimePlatform == "iOS")
+            double tamanhoFonte = 17;
+            if (Device.RuntimePlatform == "Android" || Device.RuntimePlatform == "iOS")
             {
                 // Throws FormatException when "largura" was never saved, since the empty default
                 // cannot be parsed.
-                if (Int32.Parse(Xamarin.Essentials.Preferences.Get("largura", string.Empty)) < 480)
+                if (Int32.Parse(Preferences.Get("largura", string.Empty)) < 480)
                 {
-                    TamanhoFonte = 12;
+                    tamanhoFonte = 12;
                 }
-                else if (Int32.Parse(Xamarin.Essentials.Preferences.Get("largura", string.Empty)) < 651)
+                else if (Int32.Parse(Preferences.Get("largura", string.Empty)) < 651)
                 {
-                    TamanhoFonte = 13;
+                    tamanhoFonte = 13;
                 }
-                else if (Int32.Parse(Xamarin.Essentials.Preferences.Get("largura", string.Empty)) < 961)
+                else if (Int32.Parse(Preferences.Get("largura", string.Empty)) < 961)
                 {
-                    TamanhoFonte = 14;
+                    tamanhoFonte = 14;
                 }
-                else if (Int32.Parse(Xamarin.Essentials.Preferences.Get("largura", string.Empty)) < 1080)
+                else if (Int32.Parse(Preferences.Get("largura", string.Empty)) < 1080)
                 {
-                    TamanhoFonte = 15;
+                    tamanhoFonte = 15;
                 }
-                else if (Int32.Parse(Xamarin.Essentials.Preferences.Get("largura", string.Empty)) >= 1080)
+                else if (Int32.Parse(Preferences.Get("largura", string.Empty)) >= 1080)
                 {
-                    TamanhoFonte = 17;
+                    tamanhoFonte = 17;
                 }
             }
-            return TamanhoFonte;
+            return tamanhoFonte;
         }
     }
 }
