@@ -23,7 +23,7 @@ namespace lorsaRa.Views.Produtos.Detalhes
         DataTable dtOsMais = new DataTable();
         private string cliente = Preferences.Get("usuario", string.Empty);
         private string codsistema = "";
-        private string result;
+        private string usuario;
 
        
         public DetalheProduto(string produto)
@@ -31,10 +31,10 @@ namespace lorsaRa.Views.Produtos.Detalhes
             InitializeComponent();
            
             //Verificar a internet
-            int ConectadoInternet = VerificarInternet.Conexao();
-            result = Preferences.Get("usuario", string.Empty);
+            int conexao = VerificarInternet.Conexao();
+            usuario = Preferences.Get("usuario", string.Empty);
 
-            if(ConectadoInternet == 0)
+            if(conexao == 0)
             {
                 // Without a connection the whole app root is replaced, not just this modal page,
                 // and none of the loads start.
@@ -271,7 +271,7 @@ namespace lorsaRa.Views.Produtos.Detalhes
         {
 
             //Buscar a informação do usuario (Cliente)
-            result = Preferences.Get("usuario", string.Empty);
+            usuario = Preferences.Get("usuario", string.Empty);
 
 
             //Pegar a informação dos produtos
@@ -279,7 +279,7 @@ namespace lorsaRa.Views.Produtos.Detalhes
 
             // The product code is passed along with the user, so the list is tied to both the
             // shopper and the product being viewed.
-            listaProdutoUsuario.ItemsSource = await _pesquisados.GetUsuarioPesquisadosProdutosPortugues(produto, result);
+            listaProdutoUsuario.ItemsSource = await _pesquisados.GetUsuarioPesquisadosProdutosPortugues(produto, usuario);
                  
 
            
