@@ -15,7 +15,6 @@ namespace lorsaRa.Views.Cadastro
             InitializeComponent();
 
             int internet = VerificarInternet.Conexao();
-            string conf = Xamarin.Essentials.Preferences.Get("usuario", string.Empty);
             // A result of 0 means offline. The main page is replaced and the country list is never
             // filled.
             if(internet == 0)
@@ -94,10 +93,9 @@ namespace lorsaRa.Views.Cadastro
                     // the e-mails.
                     if (senha == confSenha)
                     {
-                        int validacaoCadastro = 0;
                         PesquisarPorUsuarioCad pesquisarPorUsuario = new PesquisarPorUsuarioCad();
 
-                        validacaoCadastro = await pesquisarPorUsuario.GetPesquisarUsuarioCadastrado(login, email, ddd, celular);
+                        int validacaoCadastro = await pesquisarPorUsuario.GetPesquisarUsuarioCadastrado(login, email, ddd, celular);
                         // Any positive value means at least one field is already taken, so the
                         // account is not created.
                         if (validacaoCadastro > 0)
@@ -139,8 +137,7 @@ namespace lorsaRa.Views.Cadastro
         /// </summary>
         public async void RespostaCadastro(int valor)
         {
-            int resp = valor;
-            switch (resp)
+            switch (valor)
             {
                 case 1:
                     await DisplayAlert("Erro", "Usuário já cadastrado!", "ok");

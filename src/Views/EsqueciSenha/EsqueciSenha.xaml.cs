@@ -2,7 +2,6 @@ using System;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.Essentials;
 
 namespace lorsaRa.Views.EsqueciSenha
 {
@@ -21,7 +20,6 @@ namespace lorsaRa.Views.EsqueciSenha
             InitializeComponent();
             //INTERNET
             var conexao = VerificarInternet.Conexao();
-            var usuario = Preferences.Get("usuario", string.Empty);
             // With no connection the whole app is switched to the offline page and the step setup
             // below is skipped.
             if (conexao == 0)
