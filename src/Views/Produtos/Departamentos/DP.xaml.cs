@@ -104,8 +104,8 @@ namespace lorsaRa.Views.Produtos.Departamentos
 
         async void listaProduto_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            var cliente = e.Item as Models.DP;
-            await Navigation.PushModalAsync(new DetalheProduto(cliente.Codigo.ToString().Trim()));
+            var item = e.Item as Models.DP;
+            await Navigation.PushModalAsync(new DetalheProduto(item.Codigo.ToString().Trim()));
 
         }
 

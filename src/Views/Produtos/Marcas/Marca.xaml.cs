@@ -37,9 +37,9 @@ namespace lorsaRa.Views.Produtos.Marcas
             // because of a value left by an earlier page.
             Preferences.Set("atualizarPagina", "0");
 
-            int verificador = VerificarInternet.Conexao();
+            int conexao = VerificarInternet.Conexao();
 
-            if (verificador == 0)
+            if (conexao == 0)
             {
 
                 Application.Current.MainPage = new NavigationPage(new MainPageSemConexao());

@@ -69,13 +69,13 @@ namespace lorsaRa.Views.Produtos.ProdBtPesquisa
             try
             {
                 var usuario = Preferences.Get("usuario", string.Empty);
-                Controls.PesquisaBarraDeProdutos Pesquisa = new Controls.PesquisaBarraDeProdutos();
+                Controls.PesquisaBarraDeProdutos pesquisa = new Controls.PesquisaBarraDeProdutos();
                 // The "usuario" preference must hold an integer. If it is unset, the empty default
                 // makes int.Parse throw.
-                await Pesquisa.GetPesquisaBarraDeProdutos(detalhes, int.Parse(usuario));
-                listaProduto.ItemsSource = Pesquisa._produtos;
-                ListaPesquisaFiltros = Pesquisa._produtos;
-                int count = Pesquisa._produtos.Count;
+                await pesquisa.GetPesquisaBarraDeProdutos(detalhes, int.Parse(usuario));
+                listaProduto.ItemsSource = pesquisa._produtos;
+                ListaPesquisaFiltros = pesquisa._produtos;
+                int count = pesquisa._produtos.Count;
                 if (count > 1)
                 {
                     txtQuantidadeItens.Text = count.ToString() + " itens";
@@ -100,8 +100,8 @@ namespace lorsaRa.Views.Produtos.ProdBtPesquisa
 
         private async void listaProduto_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            var pesquisa = e.Item as PesquisaBarraDeProdutos;
-            await Navigation.PushModalAsync(new DetalheProduto(pesquisa.Codigo.ToString().Trim()));
+            var item = e.Item as PesquisaBarraDeProdutos;
+            await Navigation.PushModalAsync(new DetalheProduto(item.Codigo.ToString().Trim()));
         }
 
         private void listaProduto_ItemSelected(object sender, SelectedItemChangedEventArgs e)
@@ -119,14 +119,14 @@ namespace lorsaRa.Views.Produtos.ProdBtPesquisa
             {
                 Detalhes = btPesquisa.Text.Trim();
                 var usuario = Preferences.Get("usuario", string.Empty);
-                Controls.PesquisaBarraDeProdutos Pesquisa = new Controls.PesquisaBarraDeProdutos();
-                await Pesquisa.GetPesquisaBarraDeProdutos(btPesquisa.Text.Trim(), int.Parse(usuario));
+                Controls.PesquisaBarraDeProdutos pesquisa = new Controls.PesquisaBarraDeProdutos();
+                await pesquisa.GetPesquisaBarraDeProdutos(btPesquisa.Text.Trim(), int.Parse(usuario));
                 // Clearing ItemsSource before assigning makes the list rebuild even if the same
                 // collection instance comes back.
                 listaProduto.ItemsSource = null;
-                listaProduto.ItemsSource = Pesquisa._produtos;
-                ListaPesquisaFiltros = Pesquisa._produtos;
-                int count = Pesquisa._produtos.Count;
+                listaProduto.ItemsSource = pesquisa._produtos;
+                ListaPesquisaFiltros = pesquisa._produtos;
+                int count = pesquisa._produtos.Count;
                 // Only counts above 1 use the plural, so 0 shows "0 item" and 1 shows "1 item".
                 if (count > 1)
                 {
