@@ -49,7 +49,7 @@ namespace lorsaRa.Views.PaginaAdicional3
                 {
                     DisplayAlert("Erro", erro.Message, "ok");
                 }
-            };
+            }
         }
         /// <summary>
         /// Being async void, an exception from the download or deserialization is not caught by the
@@ -69,10 +69,10 @@ namespace lorsaRa.Views.PaginaAdicional3
 
         private async Task<ObservableCollection<ListaProdutosVitrines>> GetProdutosVitrine()
         {
-            var response = await _client.GetStringAsync(Conf.Url(Url));
+            var content = await _client.GetStringAsync(Conf.Url(Url));
 
-            var listadeProdutos = JsonConvert.DeserializeObject<List<ListaProdutosVitrines>>(response);
-            _produtos = new ObservableCollection<ListaProdutosVitrines>(listadeProdutos);
+            var produtos = JsonConvert.DeserializeObject<List<ListaProdutosVitrines>>(content);
+            _produtos = new ObservableCollection<ListaProdutosVitrines>(produtos);
             listaProduto.ItemsSource = _produtos;
 
             // This calls OnAppearing directly as an ordinary method after the list is bound.
@@ -119,10 +119,10 @@ namespace lorsaRa.Views.PaginaAdicional3
 
                 string cliente = Preferences.Get("usuario", string.Empty);
                 var pesquisa = new Controls.PesquisaBarraDeProdutos();
-                await pesquisa.GetPesquisaBarraDeProdutos(btPesquisa.Text, (int.Parse(cliente)));
+                await pesquisa.GetPesquisaBarraDeProdutos(btPesquisa.Text, int.Parse(cliente));
                 // Search results replace the featured list as ItemsSource, while _produtos and
                 // Listas still hold the featured items.
-                listaProduto.ItemsSource = (pesquisa._produtos);
+                listaProduto.ItemsSource = pesquisa._produtos;
                 OnAppearing();
                 var quantidade = pesquisa._produtos.Count;
                 if (quantidade > 1)

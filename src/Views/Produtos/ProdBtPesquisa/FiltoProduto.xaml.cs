@@ -160,7 +160,7 @@ namespace lorsaRa.Views.Produtos.ProdBtPesquisa
 
             base.OnAppearing();
 
-            string Atualizapagina = Preferences.Get("atualizarPagina", string.Empty); ;
+            string Atualizapagina = Preferences.Get("atualizarPagina", string.Empty);
 
             if (String.IsNullOrEmpty(Atualizapagina))
             {
