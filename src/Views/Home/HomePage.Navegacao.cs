@@ -216,68 +216,68 @@ namespace lorsaRa.Views.Home
 
                 // If several rows come back, the last one wins. If none come back, the slot keeps its
                 // previous text.
-                foreach (var Descricao in detalhes._produtos)
+                foreach (var produto in detalhes._produtos)
                 {
                     Preferences.Set("atualizarPagina", "0");
 
-                    txtDesacricaoPro1.Text = Descricao.Descricao.ToString();
+                    txtDesacricaoPro1.Text = produto.Descricao.ToString();
                     // ValorNovo is shown with its default ToString, so the format follows the device
                     // culture.
-                    txtValorPro1.Text = Descricao.ValorNovo.ToString();
+                    txtValorPro1.Text = produto.ValorNovo.ToString();
 
                 }
 
                 await detalhes.GetProdutosPortugues(produto2.ToString().Trim());
 
-                foreach (var Descricao in detalhes._produtos)
+                foreach (var produto in detalhes._produtos)
                 {
                     Preferences.Set("atualizarPagina", "0");
 
-                    txtDesacricaoPro2.Text = Descricao.Descricao.ToString();
-                    txtValorPro2.Text = Descricao.ValorNovo.ToString();
+                    txtDesacricaoPro2.Text = produto.Descricao.ToString();
+                    txtValorPro2.Text = produto.ValorNovo.ToString();
 
                 }
 
                 await detalhes.GetProdutosPortugues(produto3.ToString().Trim());
 
-                foreach (var Descricao in detalhes._produtos)
+                foreach (var produto in detalhes._produtos)
                 {
                     Preferences.Set("atualizarPagina", "0");
 
-                    txtDesacricaoPro3.Text = Descricao.Descricao.ToString();
-                    txtValorPro3.Text = Descricao.ValorNovo.ToString();
+                    txtDesacricaoPro3.Text = produto.Descricao.ToString();
+                    txtValorPro3.Text = produto.ValorNovo.ToString();
 
                 }
 
                 await detalhes.GetProdutosPortugues(produto4.ToString().Trim());
 
-                foreach (var Descricao in detalhes._produtos)
+                foreach (var produto in detalhes._produtos)
                 {
                     Preferences.Set("atualizarPagina", "0");
 
-                    txtDesacricaoPro4.Text = Descricao.Descricao.ToString();
-                    txtValorPro4.Text = Descricao.ValorNovo.ToString();
+                    txtDesacricaoPro4.Text = produto.Descricao.ToString();
+                    txtValorPro4.Text = produto.ValorNovo.ToString();
 
                 }
 
                 await detalhes.GetProdutosPortugues(produto5.ToString().Trim());
 
-                foreach (var Descricao in detalhes._produtos)
+                foreach (var produto in detalhes._produtos)
                 {
                     Preferences.Set("atualizarPagina", "0");
 
-                    txtDesacricaoPro5.Text = Descricao.Descricao.ToString();
-                    txtValorPro5.Text = Descricao.ValorNovo.ToString();
+                    txtDesacricaoPro5.Text = produto.Descricao.ToString();
+                    txtValorPro5.Text = produto.ValorNovo.ToString();
 
                 }
 
                 await detalhes.GetProdutosPortugues(produto6.ToString().Trim());
-                foreach (var Descricao in detalhes._produtos)
+                foreach (var produto in detalhes._produtos)
                 {
                     Preferences.Set("atualizarPagina", "0");
 
-                    txtDesacricaoPro6.Text = Descricao.Descricao.ToString();
-                    txtValorPro6.Text = Descricao.ValorNovo.ToString();
+                    txtDesacricaoPro6.Text = produto.Descricao.ToString();
+                    txtValorPro6.Text = produto.ValorNovo.ToString();
 
                 }
 
