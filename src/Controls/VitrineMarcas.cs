@@ -17,10 +17,10 @@ namespace lorsaRa.Controls
 
         public async Task<ObservableCollection<Marcas>> GetVitrineMarcasPortugues()
         {
-            var myContent = await _client.GetStringAsync(Conf.Url(Url));
+            var content = await _client.GetStringAsync(Conf.Url(Url));
             // A response body of "null" yields a null list, and the ObservableCollection
             // constructor then throws ArgumentNullException.
-            var marcas = JsonConvert.DeserializeObject<List<Marcas>>(myContent);
+            var marcas = JsonConvert.DeserializeObject<List<Marcas>>(content);
 
             // Each call replaces the collection, so views bound to an earlier instance do not see
             // the new data.
